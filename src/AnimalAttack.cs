@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using Invector.CharacterController;
 
 /// <summary>
-/// Deals damage to a tagged collider only while the linked WildAnimal has its hitting flag set.
+/// Deals damage to a tagged collider only while the linked EnemyAI_Alternate has its hitting flag set.
 /// </summary>
 public class AnimalAttack : MonoBehaviour {
-	public WildAnimal wai;
+	public EnemyAI_Alternate wai;
 	public List<string> HitObjectTags;
 	public int damage;
 	private Damage dmg;

@@ -82,12 +82,12 @@ public class AnimalScript : MonoBehaviour {
 	
 	void FixedUpdate(){
 		if (isRunToSafe) {
-			// Arriving within 1 unit of the target ends the flight; if that target is an EnemyAI,
+			// Arriving within 1 unit of the target ends the flight; if that target is an EnemyAI_Alternate,
 			// it is turned onto the player and this animal loses its target.
 			if (Vector3.Distance(transform.position, GetComponent<AICharacterControl> ().target.transform.position) < 1.0f){
 				isRunToSafe = false;
-				if(GetComponent<AICharacterControl>().target.GetComponent<EnemyAI>() != null){
-					GetComponent<AICharacterControl>().target.GetComponent<EnemyAI>().playerDetected = true;
+				if(GetComponent<AICharacterControl>().target.GetComponent<EnemyAI_Alternate>() != null){
+					GetComponent<AICharacterControl>().target.GetComponent<EnemyAI_Alternate>().playerDetected = true;
 					GetComponent<AICharacterControl>().target.GetComponent<AICharacterControl>().target = gameManager.player.transform;
 					GetComponent<AICharacterControl>().target = null;
 				}
@@ -170,19 +170,19 @@ public class AnimalScript : MonoBehaviour {
 		}
 		
 		
-		// Partners are alerted only on the first hit. NPCScript partners stop and stand in panic,
+		// Partners are alerted only on the first hit. AnimalScript partners stop and stand in panic,
 		// all others chase the player.
 		if (!partnersAlerted) {
 			for(int i = 0; i<partners.Length; i++){
 				
-				if (partners [i].GetComponent<NPCScript> () != null) {
-					partners [i].GetComponent<NPCScript> ().StopCoroutine("runToSafe");
-					partners [i].GetComponent<NPCScript> ().isRunToSafe = false;
-					partners [i].GetComponent<NPCScript> ().animator.SetBool ("StartAnim", false);
-					partners [i].GetComponent<NPCScript> ().animator.SetBool ("PanicStand", true);
+				if (partners [i].GetComponent<AnimalScript> () != null) {
+					partners [i].GetComponent<AnimalScript> ().StopCoroutine("runToSafe");
+					partners [i].GetComponent<AnimalScript> ().isRunToSafe = false;
+					partners [i].GetComponent<AnimalScript> ().animator.SetBool ("StartAnim", false);
+					partners [i].GetComponent<AnimalScript> ().animator.SetBool ("PanicStand", true);
 				} else {
 					partners [i].GetComponent<AICharacterControl> ().target = gameManager.player.transform;
-					partners[i].GetComponent<EnemyAI>().playerDetected = true;
+					partners[i].GetComponent<EnemyAI_Alternate>().playerDetected = true;
 				}
 			}
 			partnersAlerted = true;
@@ -279,8 +279,8 @@ public class AnimalScript : MonoBehaviour {
 				if (GetComponent<CapsuleCollider> ()) {
 					GetComponent<CapsuleCollider> ().enabled = false;
 				}
-				if (GetComponent<NPCScript> ()) {
-					GetComponent<NPCScript> ().enabled = false;
+				if (GetComponent<AnimalScript> ()) {
+					GetComponent<AnimalScript> ().enabled = false;
 				}
 				if (GetComponent<NavMeshAgent> ()) {
 					GetComponent<NavMeshAgent> ().enabled = false;

@@ -319,7 +319,7 @@ public class EnemyAI_Alternate : MonoBehaviour {
 	public void SetMeleeHittingFalse() { hitting = false; }
 
 	/// <summary>
-	/// Partners with an NPCScript only have their animation flags cleared. Partners with this
+	/// Partners with an AnimalScript only have their animation flags cleared. Partners with this
 	/// script are put into the detected state, and that can alert their own partners in turn.
 	/// </summary>
 	public void AlertPartners()
@@ -329,12 +329,12 @@ public class EnemyAI_Alternate : MonoBehaviour {
 			//notify all partners that player is detected.
 			for (int i=0; i < partners.Length; i++)
 			{
-				if(partners[i].GetComponent<NPCScript>() != null) 
+				if(partners[i].GetComponent<AnimalScript>() != null) 
 				{ 
-					if(!partners[i].GetComponent<NPCScript>().isDead)
+					if(!partners[i].GetComponent<AnimalScript>().isDead)
 					{
-						partners[i].GetComponent<NPCScript>().animator.SetBool("StartAnim", false); 
-						partners[i].GetComponent<NPCScript>().animator.SetBool("PanicStand", false); 
+						partners[i].GetComponent<AnimalScript>().animator.SetBool("StartAnim", false); 
+						partners[i].GetComponent<AnimalScript>().animator.SetBool("PanicStand", false); 
 					}
 				}
 				else if(partners[i].GetComponent<EnemyAI_Alternate>() != null) 
@@ -369,8 +369,8 @@ public class EnemyAI_Alternate : MonoBehaviour {
 
 	public void ResetRootEnemyVision()
 	{
-		if (FrontEnemyVisionComponent) { FrontEnemyVisionComponent.GetComponent<PlayerDetected>().castLine = false; }
-		if (RearEnemyVisionComponent) { RearEnemyVisionComponent.GetComponent<PlayerDetected>().castLine = false; }
+		if (FrontEnemyVisionComponent) { FrontEnemyVisionComponent.GetComponent<PlayerDetectedAnimal>().castLine = false; }
+		if (RearEnemyVisionComponent) { RearEnemyVisionComponent.GetComponent<PlayerDetectedAnimal>().castLine = false; }
 		RootEnemyVision.SetActive(true);
 	}
 

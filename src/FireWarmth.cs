@@ -11,6 +11,7 @@ public class FireWarmth : MonoBehaviour
 		if(col.CompareTag("Player"))
 		{
 			col.GetComponent<TemperatureManager>().StopTemperatureChangeCoroutine();
+			col.GetComponent<TemperatureManager>().TakeTemperatureToNormal_Recursive();
 		}
 	}
 
@@ -19,6 +20,7 @@ public class FireWarmth : MonoBehaviour
 		if(col.CompareTag("Player"))
 		{
 			col.GetComponent<TemperatureManager>().Stop_TTTN_R_T();
+			col.GetComponent<TemperatureManager>().StartTemperatureChange();
 		}
 	}
 }

@@ -53,6 +53,7 @@ public class Fishing : MonoBehaviour
                 {
                     _Slider_Image.fillAmount=0;
                     Pressed = false;
+                    _GameManager.AddFood(2);
                     if (_GameManager._CheckFishing == true)
                     {
                         _GameManager.End_Point.SetActive(true);
@@ -62,8 +63,7 @@ public class Fishing : MonoBehaviour
         }
         else if (Pressed == false)
         {
-            // Food is awarded whenever fishing ends, including an early release before the slider
-            // fills.
+            // Ending fishing only resets the pose; food comes from a filled slider alone.
             if (_Animator.GetBool("isFishing") == true)
             {
                 if (Fishing_Pole != null)
@@ -72,7 +72,6 @@ public class Fishing : MonoBehaviour
                 }
                 _Slider_Image.fillAmount = 0;
                 _Slider_Parent.SetActive(false);
-                _GameManager.AddFood(2);
                 _Animator.SetBool("isFishing", false);
             }
         }

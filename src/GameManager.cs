@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour
         uicontroller.LevelComplete();
     }
 
-    public IEnumerator LevelFailed(int delay)
+    public IEnumerator LevelFailed(float delay)
     {
         yield return new WaitForSeconds(delay);
 

@@ -268,7 +268,7 @@ public class InventoryManager : MonoBehaviour
 			} 
 			else 
 			{
-				WarningText.text = "You need more Food & Animal Skin Resources.";
+				WarningText.text = "You need more Animal Skin & Water Resources.";
 			}
 		}
 		else if (C_ItemSelected == 4) 
@@ -301,7 +301,7 @@ public class InventoryManager : MonoBehaviour
 			} 
 			else 
 			{
-				WarningText.text = "You need more Wood & Stone Resources.";
+				WarningText.text = "You need more Animal Skin Resources.";
 			}
 		}
 	}
@@ -558,6 +558,7 @@ public class InventoryManager : MonoBehaviour
 			ClearWarningText ();
 			vC.currentHealth = vC.currentHealth + Value;
 			vHUD.GetHealth (vC.currentHealth);
+			GM.RemoveMeds (1);
 			ClearWarningText ();
 		}
 		else
@@ -625,13 +626,11 @@ public class InventoryManager : MonoBehaviour
 		}
 		else if (ConsumableSelected == 3) 
 		{
-			// Meds heal 25 through IncreasePlayerHealth, which shows a warning instead when health
-			// is full.
+			// Meds heal 25 through IncreasePlayerHealth, which uses the med up, or shows a warning
+			// instead when health is full.
 			if(GM.MedsCount >= 1)
 			{
 				IncreasePlayerHealth(25);
-
-				ClearWarningText ();
 			}
 			else
 			{

@@ -88,6 +88,7 @@ public class ModeSelection : MonoBehaviour
     void ResetAllData()
     {
         PlayerPrefs.SetInt("Wood", 0);
+        PlayerPrefs.SetInt("Stone", 0);
         PlayerPrefs.SetInt("Food", 0);
         PlayerPrefs.SetInt("Water", 0);
         PlayerPrefs.SetInt("Meds", 0);

@@ -45,12 +45,12 @@ public class PlayerAttackCheck : MonoBehaviour
 				}
 			}
 		}
-		else if(col.gameObject.GetComponent<NPCScript>())
+		else if(col.gameObject.GetComponent<AnimalScript>())
 		{
-			if(col.gameObject.GetComponent<NPCScript>().canBeHit)
+			if(col.gameObject.GetComponent<AnimalScript>().canBeHit)
 			{
-				col.gameObject.GetComponent<NPCScript>().SetCanBeHit();
-				col.gameObject.GetComponent<NPCScript>().GetHit(damage, showBlood);
+				col.gameObject.GetComponent<AnimalScript>().SetCanBeHit();
+				col.gameObject.GetComponent<AnimalScript>().GetHit(damage, showBlood);
 				Debug.Log("Player hit");
 			}
 		}

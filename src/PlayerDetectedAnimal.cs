@@ -45,9 +45,9 @@ public class PlayerDetectedAnimal : MonoBehaviour {
 			}
 			parentEnemyObject.GetComponent<Animator> ().SetBool ("StartAnim", false);
 			parentEnemyObject.GetComponent<AICharacterControl> ().target = hit.collider.gameObject.transform;
-			parentEnemyObject.GetComponent<WildAnimal> ().playerDetected = true;
+			parentEnemyObject.GetComponent<EnemyAI_Alternate> ().playerDetected = true;
 			
-			parentEnemyObject.GetComponent<WildAnimal> ().AlertPartners ();
+			parentEnemyObject.GetComponent<EnemyAI_Alternate> ().AlertPartners ();
 			
 			// The trigger turns itself off, so detection happens only once.
 			gameObject.SetActive(false);
@@ -64,8 +64,8 @@ public class PlayerDetectedAnimal : MonoBehaviour {
 				}
 				parentEnemyObject.GetComponent<Animator> ().SetBool ("StartAnim", false);
 				parentEnemyObject.GetComponent<AICharacterControl> ().target = hit.collider.gameObject.transform;
-				parentEnemyObject.GetComponent<EnemyAI>().playerDetected = true;
-				parentEnemyObject.GetComponent<EnemyAI>().AlertPartners();
+				parentEnemyObject.GetComponent<EnemyAI_Alternate>().playerDetected = true;
+				parentEnemyObject.GetComponent<EnemyAI_Alternate>().AlertPartners();
 				// Camera-type chasers move at a fixed speed of 0.8; RunOnSight enemies run at 1 to
 				// runOnSightTarget instead of toward the player.
 				parentEnemyObject.GetComponent<NavMeshAgent> ().speed = 0.8f;
@@ -111,8 +111,8 @@ public class PlayerDetectedAnimal : MonoBehaviour {
 				}
 				parentEnemyObject.GetComponent<Animator> ().SetBool ("StartAnim", false);
 				parentEnemyObject.GetComponent<AICharacterControl> ().target = col.gameObject.transform;
-				parentEnemyObject.GetComponent<WildAnimal> ().playerDetected = true;
-				parentEnemyObject.GetComponent<WildAnimal> ().AlertPartners ();
+				parentEnemyObject.GetComponent<EnemyAI_Alternate> ().playerDetected = true;
+				parentEnemyObject.GetComponent<EnemyAI_Alternate> ().AlertPartners ();
 				
 				gameObject.SetActive (false);
 			}

@@ -304,7 +304,7 @@ public class PlayerScript : MonoBehaviour {
 
 	public void EnableArrowMesh()
 	{
-		Weapon_BowArrow.SetActive(false);
+		Weapon_BowArrow.SetActive(true);
 	}
 
 	public void DisableArrowMesh()

@@ -47,7 +47,7 @@ public class PlayerWeaponScript : MonoBehaviour {
 				} 
 				//NPC Enemy
 				else if (hit.collider.CompareTag ("NPC")) {
-					hit.collider.gameObject.GetComponent<NPCScript> ().GetHit (damage, true);
+					hit.collider.gameObject.GetComponent<AnimalScript> ().GetHit (damage, true);
 				}
 				 
 			} else if (!hit.collider.isTrigger) {

@@ -19,7 +19,7 @@ public class Rotate_Axis : MonoBehaviour {
 				col.gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 			}
 			if (isNPCAlone) {
-				col.gameObject.GetComponent<NPCScript> ().levelFailIfKilled = false;
+				col.gameObject.GetComponent<AnimalScript> ().levelFailIfKilled = false;
 			}
 		}
 	}

@@ -123,5 +123,7 @@ public class ThirstManager : MonoBehaviour
         UIC.ThirstSlider.value = UIC.ThirstSlider.value + WaterAmount;
         UIC.Inventory_ThirstSlider.value = UIC.ThirstSlider.value;
         CurrentWaterLevel = (int)UIC.ThirstSlider.value;
+        StopCoroutine("DecreasePlayerHealth");
+        isThirsty = false;
     }
 }

@@ -53,8 +53,8 @@ public class UIController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The game starts frozen; the intro or tutorial flow is expected to restore the time
-        // scale.
+        // The game starts frozen; StartingShashka restores the time scale when the intro hands
+        // over.
         Time.timeScale = 0;
         gm = GameObject.Find("GameManager").GetComponent<GameManager>();
         TM = GetComponent<TutorialManager>();
@@ -90,8 +90,8 @@ public class UIController : MonoBehaviour
     {
         WarningText.text = WText;
         WarningTextBG.SetActive(true);
-        // A second warning within five seconds starts another timer, so the earlier timer can hide
-        // the newer message early.
+        // A second warning within five seconds stops the earlier timer, so each message stays 5 s.
+        StopCoroutine("ShowWarning_End");
         StartCoroutine("ShowWarning_End");
     }
 
@@ -118,8 +118,8 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits use scaled time. If the time scale is still zero from Start, these waits never finish
-    /// unless something resumes time first.
+    /// Waits use real time, as the time scale is still zero from Start; time resumes once the
+    /// intro hands over to the player camera or the cutscenes.
     /// </summary>
     public IEnumerator StartingShashka()
     {
@@ -132,10 +132,10 @@ public class UIController : MonoBehaviour
             // Each OpenCloseObjectAnimation call toggles the tween, so the paired calls open the
             // title and then close it again.
             levelTitle.GetComponent<EasyTween>().OpenCloseObjectAnimation();
-            yield return new WaitForSeconds(2.5f);
+            yield return new WaitForSecondsRealtime(2.5f);
             levelTitle.GetComponent<EasyTween>().OpenCloseObjectAnimation();
             levelTitle.GetComponent<AudioSource>().Play();
-            yield return new WaitForSeconds(2.5f);
+            yield return new WaitForSecondsRealtime(2.5f);
             FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
             gm.player_Cam.GetComponent<Camera>().enabled = true;
 
@@ -146,13 +146,14 @@ public class UIController : MonoBehaviour
         {
             CutScene_Samaan.SetActive(true);
             levelTitle.GetComponent<EasyTween>().OpenCloseObjectAnimation();
-            yield return new WaitForSeconds(2.5f);
+            yield return new WaitForSecondsRealtime(2.5f);
             levelTitle.GetComponent<AudioSource>().Play();
             levelTitle.GetComponent<EasyTween>().OpenCloseObjectAnimation();
-            yield return new WaitForSeconds(2.5f);
+            yield return new WaitForSecondsRealtime(2.5f);
             FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
             gm.GetComponent<CutSceneManager_New>().StartCutScenes(0);
         }
+        Time.timeScale = 1;
 
 
     }
