@@ -11,7 +11,6 @@ public static class Program
     public static void Main(string[] args)
     {
         if (args.Length > 0) PlayerPrefs.Folder = args[0];
-        PlayerPrefs.DeleteAll();
         Debug.Quiet = true;
         Scenes.Register();
 
@@ -61,6 +60,7 @@ public static class Program
             + ", wood " + Text("Wood") + ", stone " + Text("Stone") + ", inventory open: " + Active("InventoryPanel"));
 
         Host.Run(120, 0.1f);
+        Show("Two minutes later", "hunger " + Find("Hunger").GetComponent<Slider>().value + ", thirst " + Find("Thirst").GetComponent<Slider>().value);
         Click("InventoryButton");
         Click("Eat");
         Show("Ate", "food " + Text("Food") + ", hunger " + Find("Hunger").GetComponent<Slider>().value

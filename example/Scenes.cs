@@ -113,6 +113,9 @@ public static class Scenes
         player.AddComponent<Animator>();
         var motor = player.AddComponent<vTopDownController>();
         Make.Collider<CapsuleCollider>(player, Vector3.one, false);
+        // The controller's body. It stands on the ground without gravity (the stand-in's physics
+        // has no contacts), and lets water and blocked areas reach PlayerScript's collisions.
+        player.AddComponent<Rigidbody>().useGravity = false;
         var ps = player.AddComponent<PlayerScript>();
         player.AddComponent<HungerManager>();
         player.AddComponent<ThirstManager>();
@@ -147,7 +150,7 @@ public static class Scenes
             var tv = a.gameObject.AddComponent<TweenVolume>();
             tv.enabled = false;
         }
-        foreach (var n in new[] { "AnimalSkinning", "TreeHit", "TreeFall" })
+        foreach (var n in new[] { "AnimalSkinning", "TreeHit", "TreeFall", "ProgressComplete" })
             Make.Audio(Make.Obj(n, audio)).clip = Make.Clip(n);
 
         var hud = Make.Obj("HUD").AddComponent<vHUDController>();
@@ -254,22 +257,36 @@ public static class Scenes
         ps.FireButton = Make.Button("Fire", ui.InGameUI, null, false).gameObject;
         var hand = Make.Obj("RightHand", player);
         ps.GunMesh = Make.Obj("Gun", hand, false);
-        ps.Weapon_Axe = Weapon("Axe", hand);
-        ps.Weapon_Spear = Weapon("Spear", hand);
+        ps.Weapon_Axe = Weapon("Axe", hand, ps);
+        ps.Weapon_Spear = Weapon("Spear", hand, ps);
+        ps.Weapon_Spear.AddComponent<WeaponHealth>();
         ps.Weapon_Bow = Make.Obj("Bow", hand, false);
         ps.Weapon_BowArrow = Make.Obj("BowArrow", ps.Weapon_Bow, false);
         ps.EquippedMeleeWeaponMesh = ps.Weapon_Axe;
         ps.swim_lineRenderer = Make.Obj("SwimLine", player, false);
         ps.enemiesInSight = new System.Collections.Generic.List<GameObject>();
         ps.meleeAttackAudios = new[] { Make.Clip("Swing") };
+        // Gun shots, throwing blades and arrows leave from FireOrigin, in front of the player.
+        var pws = player.AddComponent<PlayerWeaponScript>();
+        pws.enemyTags = new System.Collections.Generic.List<string> { "Enemy", "NPC" };
+        pws.damage = 50;
+        pws.fireSound = Make.Clip("Shot");
+        pws.fireRaycastOrigin = Make.Obj("FireOrigin", player).transform;
+        pws.fireRaycastOrigin.localPosition = new Vector3(0, 1.2f, 1);
+        pws.bladeMesh = Projectile("Blade");
+        pws.bladeMesh.AddComponent<NinjaBlades>().damageAmnt = 50;
+        pws.ArrowMesh = Projectile("Arrow");
+        pws.ArrowMesh.AddComponent<Arrows>().DamageAmount = 50;
+        ps.player_weapon = pws;
         var zone = Make.Obj("SpecialAttackZone", player);
+        zone.layer = 2; // Ignore Raycast: enemies' sight lines pass through it to the player.
         Make.Collider<BoxCollider>(zone, new Vector3(3, 2, 3), true);
         var saz = zone.AddComponent<SpecialAttackZoneScript>();
         saz.Player_parent = player;
         saz.RayCast_Origin = zone.transform;
         saz.targetTags = new System.Collections.Generic.List<string> { "Enemy", "NPC", "Animal" };
         saz.Special_button = ps.SpecialAttack_Button.GetComponent<Button>();
-        saz.Action_button = Make.Button("Action", ui.InGameUI, null, false);
+        saz.Action_button = Make.Button("Action", ui.InGameUI, ps.DynamicActionButton, false);
         saz.Drink_Water = Make.Button("DrinkWaterButton", ui.InGameUI, null, false);
         saz.Fishing_Button = Make.Button("FishingButton", ui.InGameUI, null, false);
         saz.ExtractResources = Make.Button("ExtractResources", ui.InGameUI, null, false);
@@ -343,10 +360,25 @@ public static class Scenes
         return b.gameObject;
     }
 
-    static GameObject Weapon(string name, GameObject hand)
+    static GameObject Weapon(string name, GameObject hand, PlayerScript ps)
     {
         var w = Make.Obj(name, hand, false);
         Make.Obj("trailRenderer", w).AddComponent<TrailRenderer>().enabled = false;
+        // The blade reaches 1.75 in front of the player and hits while a swing is on.
+        Make.Collider<BoxCollider>(w, new Vector3(0.3f, 0.3f, 1.5f), true).center = new Vector3(0, 1, 1);
+        var check = w.AddComponent<PlayerAttackCheck>();
+        check.hittingObject = PlayerAttackCheck.HittingObject.specialMelee;
+        check.ps = ps;
+        check.targetTags = new System.Collections.Generic.List<string> { "Enemy", "NPC", "Animal" };
         return w;
+    }
+
+    /// <summary>A thrown or shot prefab: a small trigger that flies straight.</summary>
+    static GameObject Projectile(string name)
+    {
+        var p = Host.Prefab(Make.Obj(name));
+        Make.Collider<BoxCollider>(p, new Vector3(0.3f, 0.3f, 0.3f), true);
+        p.AddComponent<Rigidbody>().useGravity = false;
+        return p;
     }
 }
