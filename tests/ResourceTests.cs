@@ -291,7 +291,6 @@ public class ResourceTests : PlayedLevelTest
     public void R11_AxeSwing_ChopsTreeAndMinesRock()
     {
         Level(); var ps = Player.GetComponent<PlayerScript>(); ps.Select_Axe(); ps.SetMeleeHittingTrue();
-        ps.Weapon_Axe.GetComponent<PlayerAttackCheck>().targetTags = new List<string> { "Tree", "Rock" };
         var tree = Box("Tree", new Vector3(0.4f, 1, 1), false, g => { g.tag = "Tree"; g.AddComponent<TreeHealth>().CurrentHealth = 2; });
         var rock = Box("Rock", new Vector3(-0.4f, 1, 1), false, g => { g.tag = "Rock"; g.AddComponent<StoneMine>()._stoneHealth = 1; });
         Host.Step(0.05f);
