@@ -13,6 +13,8 @@ public static class Scenes
 
     public static void Register()
     {
+        // The layer that arrows and blades pass through without sticking.
+        LayerMask.AddLayer(8, "IgnoreWallClipping");
         Host.RegisterScene(0, BuildMenu);
         for (int i = 1; i <= LevelCount; i++) Host.RegisterScene(i, BuildLevel);
     }

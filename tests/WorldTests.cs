@@ -347,7 +347,7 @@ public class WorldTests : EngineTest
     {
         var car = Make.Obj("Car");
         var body = car.AddComponent<MeshRenderer>();
-        var wheel = Make.Obj("Wheel", car).AddComponent<SkinnedMeshRenderer>();
+        var wheel = Make.Obj("Wheel", car).AddComponent<MeshRenderer>();
         car.AddComponent<DisableAllMeshes>();
         Host.Step(0.05f);
         Assert.True(!body.enabled && !wheel.enabled && wheel.gameObject.activeInHierarchy);
@@ -398,9 +398,8 @@ public class WorldTests : EngineTest
     [Fact]
     public void W9_Noise_GivesAChangingValueFromMinusOneToOne()
     {
-        var type = typeof(Arrows).Assembly.GetType("Noise"); // internal, and nothing in the game makes one
-        var noise = Activator.CreateInstance(type, 2f);
-        var values = Enumerable.Range(0, 20).Select(i => { Host.Step(0.05f); return (float)type.GetMethod("Update").Invoke(noise, null); }).ToList();
+        var noise = new Noise(2f);
+        var values = Enumerable.Range(0, 20).Select(i => { Host.Step(0.05f); return noise.Update(); }).ToList();
         Assert.True(values.All(v => v >= -1 && v <= 1) && values.Distinct().Count() > 10);
     }
 }

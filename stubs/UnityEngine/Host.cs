@@ -20,7 +20,7 @@ namespace UnityEngine
         static float fixedAccumulator;
         public static int Frame { get; private set; }
 
-        class InvokeTimer { public MonoBehaviour target; public string method; public float at, repeat; }
+        class InvokeTimer { public MonoBehaviour target; public string method; public float at; }
 
         /// <summary>Forgets every object, scene, timer and key; time and the time scale start again.</summary>
         public static void Reset()
@@ -157,7 +157,7 @@ namespace UnityEngine
             {
                 if (inv.target.destroyed) { invokes.Remove(inv); continue; }
                 if (Time.time < inv.at) continue;
-                if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 1e-4f); else invokes.Remove(inv);
+                invokes.Remove(inv);
                 Messages.Call(inv.target, inv.method, null);
             }
         }
@@ -170,9 +170,9 @@ namespace UnityEngine
             if (pendingScene >= 0) { int n = pendingScene; pendingScene = -1; LoadScene(n); }
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
         {
-            invokes.Add(new InvokeTimer { target = mb, method = method, at = Time.time + delay, repeat = repeat });
+            invokes.Add(new InvokeTimer { target = mb, method = method, at = Time.time + delay });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {

@@ -49,11 +49,6 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
         internal override Vector3 LocalSize { get { return size; } }
     }
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
-    }
     public class CapsuleCollider : Collider
     {
         public float radius = 0.5f;
@@ -72,9 +67,7 @@ namespace UnityEngine
     /// <summary>A mesh collider's box is the unit cube, scaled by its transform.</summary>
     public class MeshCollider : Collider
     {
-        public bool convex;
     }
-    public class TerrainCollider : Collider { }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
     public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
@@ -104,13 +97,10 @@ namespace UnityEngine
         }
         public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
         public void AddRelativeForce(float x, float y, float z) { AddRelativeForce(new Vector3(x, y, z)); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.rotation * force, mode); }
         // Torque acts on a unit inertia scaled by mass.
         public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
         public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque); }
         public void AddRelativeTorque(float x, float y, float z) { AddRelativeTorque(new Vector3(x, y, z)); }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
 
         internal void Simulate(float dt)
         {
@@ -158,7 +148,6 @@ namespace UnityEngine
     {
         static readonly List<Collider> colliders = new List<Collider>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         internal static void Reset() { colliders.Clear(); touching.Clear(); }
         internal static void Add(Collider c) { if (!colliders.Contains(c)) colliders.Add(c); }
@@ -212,8 +201,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !mb.destroyed && Messages.Has(mb, message)) Messages.Call(mb, message, arg);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(origin, direction, out _, Mathf.Infinity); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(origin, direction, out _, maxDistance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity); }
         // As in Unity, rays without a layer mask pass through the "Ignore Raycast" layer (2).
         public const int DefaultRaycastLayers = ~(1 << 2);
@@ -237,10 +224,7 @@ namespace UnityEngine
             }
             return hit.collider != null;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit); }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray.origin, ray.direction, out hit, maxDistance); }
 
-        public static bool Linecast(Vector3 start, Vector3 end) { return Linecast(start, end, out _); }
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit)
         {
             return Raycast(start, end - start, out hit, Vector3.Distance(start, end));
@@ -269,10 +253,5 @@ namespace UnityEngine
             return true;
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            var probe = new Bounds(position, Vector3.one * radius * 2);
-            return colliders.Where(c => c.Live && c.bounds.Intersects(probe)).ToArray();
-        }
     }
 }

@@ -13,9 +13,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return listeners.Count; }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 
@@ -24,24 +21,16 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex;
-        public string name { get { return "Scene" + buildIndex; } }
-    }
-
     public static class SceneManager
     {
         /// <summary>The scene loads at the end of this frame, as in Unity.</summary>
         public static void LoadScene(int sceneBuildIndex) { Host.RequestScene(sceneBuildIndex); }
-        public static Scene GetActiveScene() { return new Scene { buildIndex = Application.loadedLevel }; }
     }
 }
 
@@ -63,7 +52,6 @@ namespace UnityEngine.UI
             fadeFrom = alphaMultiplier; fadeTo = alpha; fadeDuration = duration; fadeElapsed = 0; fadeUnscaled = ignoreTimeScale;
             if (duration <= 0) { alphaMultiplier = alpha; fadeTo = -1f; }
         }
-        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) { color = target; }
         internal override void EngineUpdate()
         {
             if (fadeTo < 0) return;
@@ -78,7 +66,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
@@ -87,7 +74,6 @@ namespace UnityEngine.UI
         public float fillAmount = 1f;
     }
 
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
     public class Selectable : Behaviour
     {
@@ -104,7 +90,6 @@ namespace UnityEngine.UI
     {
         public float minValue = 0f;
         public float maxValue = 1f;
-        public bool wholeNumbers;
         [SerializeField] float m_Value;
         [NonSerialized] public UnityEvent<float> onValueChanged = new UnityEvent<float>();
         public float value
@@ -113,16 +98,13 @@ namespace UnityEngine.UI
             set
             {
                 float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue { get { return maxValue == minValue ? 0 : (m_Value - minValue) / (maxValue - minValue); } }
     }
 
-    public class Toggle : Selectable { public bool isOn; }
 }
 
 namespace UnityEngine.AI
@@ -131,15 +113,11 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
         public bool updateRotation = true;
         public bool isStopped;
-        public bool autoBraking = true;
         [NonSerialized] Vector3 m_Destination;
         [NonSerialized] bool hasPath;
-        public Vector3 velocity { get; private set; }
 
         public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
         public bool SetDestination(Vector3 target) { m_Destination = target; hasPath = true; return true; }
@@ -153,16 +131,12 @@ namespace UnityEngine.AI
             }
         }
         public bool pathPending { get { return false; } }
-        public bool hasPathToDestination { get { return hasPath; } }
         public void Stop() { isStopped = true; }
         public void Resume() { isStopped = false; }
-        public void ResetPath() { hasPath = false; }
-        public bool Warp(Vector3 position) { transform.position = position; return true; }
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
 
         internal override void EngineUpdate()
         {
-            velocity = Vector3.zero;
             if (!hasPath || isStopped) return;
             var to = m_Destination - transform.position;
             to.y = 0;
@@ -172,7 +146,6 @@ namespace UnityEngine.AI
             if (dist - step < 1e-3f) step = dist;
             var dir = to / dist;
             transform.position += dir * step;
-            velocity = dir * speed;
             if (updateRotation) transform.rotation = Quaternion.LookRotation(dir);
         }
     }
