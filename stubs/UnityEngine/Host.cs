@@ -420,7 +420,6 @@ namespace UnityEngine
                 if (rotation.HasValue) copy.transform.rotation = rotation.Value;
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
-                foreach (var go in map.Values.OfType<GameObject>()) go.active = ((GameObject)map.First(p => p.Value == go).Key).active;
                 foreach (var pair in map) if (pair.Value is Collider col) Physics.Add(col);
                 foreach (var go in map.Values.OfType<GameObject>())
                     foreach (var mb in go.components.OfType<MonoBehaviour>())
@@ -431,7 +430,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, active = false };
+            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, active = src.active };
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
