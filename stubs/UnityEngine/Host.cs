@@ -18,7 +18,6 @@ namespace UnityEngine
         static List<MonoBehaviour> deferred;
         static int pendingScene = -1;
         static float fixedAccumulator;
-        public static int Frame { get; private set; }
 
         class InvokeTimer { public MonoBehaviour target; public string method; public float at; }
 
@@ -29,7 +28,7 @@ namespace UnityEngine
             Objects.Clear(); scenes.Clear(); pendingDestroy.Clear(); invokes.Clear();
             Coroutines.All.Clear();
             Physics.Reset();
-            deferred = null; pendingScene = -1; fixedAccumulator = 0; Frame = 0;
+            deferred = null; pendingScene = -1; fixedAccumulator = 0;
             Time.Reset(); Input.Reset(); Application.Reset();
             RenderSettings.fog = false;
         }
@@ -81,7 +80,6 @@ namespace UnityEngine
 
         public static void Step(float dt)
         {
-            Frame++;
             Time.BeginFrame(dt);
             RunStarts();
             fixedAccumulator += dt * Time.timeScale;

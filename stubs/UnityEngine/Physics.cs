@@ -70,7 +70,6 @@ namespace UnityEngine
     }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
@@ -79,7 +78,6 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public bool useGravity = true;
         public bool isKinematic;
-        public RigidbodyConstraints constraints;
         [NonSerialized] public Vector3 velocity;
         [NonSerialized] public Vector3 angularVelocity;
 
@@ -109,24 +107,16 @@ namespace UnityEngine
             velocity *= 1f / (1f + drag * dt);
             angularVelocity *= 1f / (1f + angularDrag * dt);
             transform.position += velocity * dt;
-            if (constraints != RigidbodyConstraints.FreezeRotation && constraints != RigidbodyConstraints.FreezeAll)
-            {
-                float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
-                if (angle > 1e-5f) transform.rotation = Quaternion.AngleAxis(angle, angularVelocity) * transform.rotation;
-            }
+            float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
+            if (angle > 1e-5f) transform.rotation = Quaternion.AngleAxis(angle, angularVelocity) * transform.rotation;
         }
     }
-
-    public struct ContactPoint { public Vector3 point, normal; }
 
     public class Collision
     {
         public Collider collider;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public Vector3 relativeVelocity;
-        public ContactPoint[] contacts;
     }
 
     public struct RaycastHit
@@ -135,13 +125,6 @@ namespace UnityEngine
         public Vector3 point, normal;
         public float distance;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
     public static class Physics
@@ -187,10 +170,8 @@ namespace UnityEngine
             }
             else if (phase != "Stay")
             {
-                var rel = (Dynamic(a) ? a.attachedRigidbody.velocity : Vector3.zero) - (Dynamic(b) ? b.attachedRigidbody.velocity : Vector3.zero);
-                var point = b.bounds.center;
-                Send(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = rel, contacts = new[] { new ContactPoint { point = point } } });
-                Send(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = -rel, contacts = new[] { new ContactPoint { point = point } } });
+                Send(a, "OnCollision" + phase, new Collision { collider = b });
+                Send(b, "OnCollision" + phase, new Collision { collider = a });
             }
         }
 
