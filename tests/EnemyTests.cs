@@ -298,6 +298,8 @@ public class EnemyTests : EngineTest
         safe.position = new Vector3(8, 0, 3);
         var partner = Animal(6);
         var deer = Animal(2.6f, partner.gameObject, safe);
+        var radar = Make.Obj("radarSprite", deer.gameObject);
+        radar.AddComponent<SpriteRenderer>();
         var ps = Get<PlayerScript>("Player");
         ps.Select_Axe();
         ps.SetMeleeHittingTrue(); // the swing's animation event
@@ -307,6 +309,9 @@ public class EnemyTests : EngineTest
         Host.Run(3);
         Assert.True(Vector3.Distance(deer.transform.position, safe.position) < 1);
         Assert.False(deer.isRunToSafe);
+        deer.GetHit(50);
+        Assert.True(deer.isDead);
+        Assert.False(radar.activeSelf);
     }
 
     [Theory]

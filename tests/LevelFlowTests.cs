@@ -270,6 +270,10 @@ public class LevelFlowTests : EngineTest
         Host.Run(0.1f, 0.01f);
         Assert.InRange(Get<Text>("PointText").text.Length, 3, 5);
         type.Delay();
+        Host.Run(0.05f, 0.01f);
+        int typed = Get<Text>("PointText").text.Length;
+        Host.Step(0.01f);
+        Assert.Equal(typed + 1, Get<Text>("PointText").text.Length);
         Host.Run(0.3f, 0.01f);
         Assert.Equal("The island is quiet tonight.", Get<Text>("PointText").text);
         Assert.True(Get<Button>("Next").interactable);

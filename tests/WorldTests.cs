@@ -236,6 +236,7 @@ public class WorldTests : EngineTest
         Host.Run(6);
         Assert.Equal(1f, Get<Animator>("Player").GetFloat("Speed"));
         Assert.Contains(raft.GetComponent<AudioSource>().OneShots, c => c.name == "Splash");
+        Assert.InRange(raft.GetComponent<AudioSource>().OneShots.Count, 5, 7); // one 1 s splash at a time
         Assert.False(target.activeSelf);
         Assert.True(Find("LevelCompletePanel").activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("LevelsUnlocked"));

@@ -391,7 +391,7 @@ namespace UnityEngine
                 if (co.done) return;
                 if (y is WaitForSeconds s) s.until = Time.time + s.seconds;
                 if (y is WaitForSecondsRealtime r) r.until = Time.realtimeSinceStartup + r.seconds;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
+                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
                 co.waiting = y;
                 return;
             }
@@ -438,7 +438,7 @@ namespace UnityEngine
             {
                 if (c is Transform || c.destroyed) continue;
                 var nc = (Component)Activator.CreateInstance(c.GetType(), true);
-                nc.gameObject = go; nc.name = go.name;
+                nc.gameObject = go;
                 go.components.Add(nc);
                 map[c] = nc;
             }
