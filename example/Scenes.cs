@@ -371,7 +371,7 @@ public static class Scenes
         var check = w.AddComponent<PlayerAttackCheck>();
         check.hittingObject = PlayerAttackCheck.HittingObject.specialMelee;
         check.ps = ps;
-        check.targetTags = new System.Collections.Generic.List<string> { "Enemy", "NPC", "Animal", "Tree", "Rock" };
+        check.targetTags = new System.Collections.Generic.List<string> { "Enemy", "NPC", "Animal", "Tree", "Rock", "Fence" };
         return w;
     }
 

@@ -30,8 +30,8 @@ public class FenceHealth : MonoBehaviour {
 	
 	public void GetHit(){
 		uicontroller.StopCoroutine ("ShowFenceHealth");
-		// Health can go below zero if hits keep coming, and each of those hits repeats the whole
-		// falling block below.
+		// Untagged when it falls, so the weapons' hits stop there; a direct call after that takes
+		// health below zero and repeats the falling block below.
 		FenceHealth1--;
 		audioManager.transform.FindChild ("TreeHit").GetComponent<AudioSource> ().Play ();
 		uicontroller.StartCoroutine ("ShowFenceHealth", FenceHealth1);

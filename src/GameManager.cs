@@ -52,7 +52,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        if (PlayerPrefs.GetInt("PositionSaved", 0) == 1)
+        if (isOpenWorld && PlayerPrefs.GetInt("PositionSaved", 0) == 1)
         {
             Retrieve_Progress();
         }

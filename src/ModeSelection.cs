@@ -52,7 +52,6 @@ public class ModeSelection : MonoBehaviour
     public void NewGame()
     {
         New_Resume.SetActive(false);
-        GameManager.isOpenWorld = true;
         // If a save already exists, the player is asked before data is wiped; otherwise it is
         // reset straight away.
         if (PlayerPrefs.GetInt("New_Game", 0) == 1)
@@ -69,6 +68,7 @@ public class ModeSelection : MonoBehaviour
     //Sure Panel Btn yes for new game
     public void Sure_Yes()
     {
+        GameManager.isOpenWorld = true;
         ResetAllData();
         MMC.LoadLevel(9);
     }

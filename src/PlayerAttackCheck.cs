@@ -62,6 +62,10 @@ public class PlayerAttackCheck : MonoBehaviour
 		{
 			col.gameObject.GetComponent<StoneMine>().GetHit();
 		}
+		else if(col.gameObject.CompareTag("Fence"))
+		{
+			col.gameObject.GetComponent<FenceHealth>().GetHit();
+		}
 		else if(col.gameObject.CompareTag("Animal"))
 		{
 			// nothing for now!

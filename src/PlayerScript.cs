@@ -352,18 +352,19 @@ public class PlayerScript : MonoBehaviour {
 				gameObject.transform.LookAt(saz.currentTarget.transform);
 				// Compares the target's yaw with the player's yaw after the player has turned to
 				// face it. Within 90 degrees means both face roughly the same way (approach from
-				// behind), which gives the knockout; every other case gives a counter knockout.
+				// behind), also across 0/360, which gives the knockout; every other case gives a
+				// counter knockout.
 				if(saz.currentTarget.transform.localEulerAngles.y <= transform.localEulerAngles.y + 90 && saz.currentTarget.transform.localEulerAngles.y >= transform.localEulerAngles.y - 90)
 				{
 					KnockOutAttackStart();
 				}
 				else if(saz.currentTarget.transform.localEulerAngles.y <= transform.localEulerAngles.y + 360 && saz.currentTarget.transform.localEulerAngles.y >= transform.localEulerAngles.y + 270)
 				{
-					CounterKnockOutAttack();
+					KnockOutAttackStart();
 				}
 				else if(saz.currentTarget.transform.localEulerAngles.y <= transform.localEulerAngles.y - 270 && saz.currentTarget.transform.localEulerAngles.y >= transform.localEulerAngles.y - 360)
 				{
-					CounterKnockOutAttack();
+					KnockOutAttackStart();
 				}
 				else
 				{

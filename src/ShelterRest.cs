@@ -24,8 +24,9 @@ public class ShelterRest : MonoBehaviour
 	{
 		FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 		UIC.controls.SetActive(false);
-		// The controls stay off for 4 seconds in all while the fade panel covers the screen.
+		// The fade panel covers the screen for 2 seconds; the controls stay off for 4 seconds in all.
 		yield return new WaitForSeconds(2.0f);
+		FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 		yield return new WaitForSeconds(2.0f);
 		UIC.controls.SetActive(true);
 	}

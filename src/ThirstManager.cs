@@ -104,6 +104,7 @@ public class ThirstManager : MonoBehaviour
         else
         {
             StopCoroutine("DrinkWater_Delay");
+            StopCoroutine("DecreaseWaterLevel_Timer");
             StartCoroutine("DecreaseWaterLevel_Timer");
         }
     }

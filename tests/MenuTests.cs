@@ -132,6 +132,12 @@ public class MenuTests : EngineTest
         Assert.False(Find("New_Resume").activeSelf);
         Host.Run(17);
         Assert.Equal(0, Application.loadedLevel);
+
+        Click("Back"); Host.Run(3); Click("Play"); Host.Run(6); // back to the menu, then a story level
+        Click("LevelSelect"); Click("Level 1"); Host.Run(17);
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.False(GameManager.isOpenWorld);
+        Assert.Equal("0", Get<Text>("Wood").text);
     }
 
     [Fact]

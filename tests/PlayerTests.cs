@@ -251,12 +251,13 @@ public class PlayerTests : EngineTest
     }
 
     [Theory]
-    [InlineData(0f, "GetKnockOutAnim1", "Knockout", 5f)]
-    [InlineData(180f, "GetCounterKnockOutAnim1", "CounterKnockout", 3f)]
-    public void P6_Takedown_KnockoutFromBehindCounterFromFront(float enemyYaw, string victim, string move, float time)
+    [InlineData(0f, 0f, "GetKnockOutAnim1", "Knockout", 5f)]
+    [InlineData(-0.26f, 10f, "GetKnockOutAnim1", "Knockout", 5f)] // player turns to yaw 350: behind across 0/360
+    [InlineData(0f, 180f, "GetCounterKnockOutAnim1", "CounterKnockout", 3f)]
+    public void P6_Takedown_KnockoutFromBehindCounterFromFront(float enemyX, float enemyYaw, string victim, string move, float time)
     {
         var ps = Play();
-        var e = Enemy(0, 1.5f);
+        var e = Enemy(enemyX, 1.5f);
         e.transform.eulerAngles = new Vector3(0, enemyYaw, 0);
         Host.Step(0.02f);
         ps.SelectNextWeapon();

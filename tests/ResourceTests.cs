@@ -75,6 +75,8 @@ public class ResourceTests : PlayedLevelTest
         Level(9);
         Assert.Equal("4", Count("Wood"));
         Assert.True(Vector3.Distance(new Vector3(3, 0, 5), Player.transform.position) < 0.01f);
+        GameManager.isOpenWorld = false; Level(1);
+        Assert.True(Player.transform.position.magnitude < 0.01f); // level 1's own spot
     }
 
     [Fact]
@@ -307,15 +309,23 @@ public class ResourceTests : PlayedLevelTest
     public void R12_Fence_ChoppedGivesWoodSwitchesObjectsAndHides()
     {
         Level(); var gate = Make.Obj("Gate", null, false); var wall = Make.Obj("Wall");
-        var fence = Make.Obj("Fence").AddComponent<FenceHealth>();
-        fence.FenceHealth1 = 2; fence.isIncrementWood = true;
-        fence.enableObject = new[] { gate }; fence.enableAfter = new[] { FenceHealth.EnableAfter.ThisFenceChopped }; fence.numberOfFences = new int[1];
-        fence.disableobject = new[] { wall }; fence.disableAfter = new[] { FenceHealth.DisableAfter.NumberOfFencesChopped }; fence.numberOfFences1 = new[] { 1 };
-        Host.Step(0.05f);
-        fence.GetHit();
-        Assert.Equal(0.125f, Get<Image>("FenceHealthSlider").fillAmount); Assert.False(gate.activeSelf);
-        fence.GetHit();
+        var ps = Player.GetComponent<PlayerScript>(); ps.Select_Axe(); ps.SetMeleeHittingTrue();
+        FenceHealth fence = null;
+        var post = Box("Fence", new Vector3(0, 0, 20), false, g =>
+        {
+            g.tag = "Fence"; fence = g.AddComponent<FenceHealth>();
+            fence.FenceHealth1 = 2; fence.isIncrementWood = true;
+            fence.enableObject = new[] { gate }; fence.enableAfter = new[] { FenceHealth.EnableAfter.ThisFenceChopped }; fence.numberOfFences = new int[1];
+            fence.disableobject = new[] { wall }; fence.disableAfter = new[] { FenceHealth.DisableAfter.NumberOfFencesChopped }; fence.numberOfFences1 = new[] { 1 };
+        });
+        for (int swing = 0; swing < 2; swing++)
+        {
+            post.transform.position = new Vector3(0, 0, 20); Host.Step(0.05f);
+            post.transform.position = new Vector3(0, 1, 1); Host.Step(0.05f);
+            if (swing == 0) { Assert.Equal(0.125f, Get<Image>("FenceHealthSlider").fillAmount); Assert.False(gate.activeSelf); }
+        }
         Assert.Equal("1", Count("Wood")); Assert.True(gate.activeSelf); Assert.False(wall.activeSelf);
+        Assert.Equal("Untagged", post.tag);
         Host.Run(5.1f);
         Assert.False(fence.gameObject.activeSelf);
     }

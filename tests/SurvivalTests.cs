@@ -60,6 +60,17 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
+    public void S2_Rule_LettingGoAfterDrinkingToFullDrainsAtTheNormalPace()
+    {
+        Level(); var thirst = Player.GetComponent<ThirstManager>();
+        UI.ThirstSlider.value = 97;
+        thirst.DrinkWater(true); RunUntil(() => UI.ThirstSlider.value == 100);
+        Host.Run(0.5f);
+        thirst.DrinkWater(false); Host.Run(20.2f);
+        Assert.Equal(99, UI.ThirstSlider.value);
+    }
+
+    [Fact]
     public void S3_FireWarmsToNormal_LeavingRestartsTheAltitudeCold()
     {
         Level(); Player.transform.position = new Vector3(0, 30, 0); Host.Run(1);
@@ -106,7 +117,7 @@ public class SurvivalTests : PlayedLevelTest
         Host.Run(3.9f);
         Assert.False(UI.controls.activeSelf);
         Host.Run(0.3f);
-        Assert.True(UI.controls.activeSelf);
+        Assert.True(UI.controls.activeSelf); Assert.Equal(open, fade.IsObjectOpened());
     }
 
     [Fact]
