@@ -318,12 +318,10 @@ public class ResourceTests : PlayedLevelTest
             fence.enableObject = new[] { gate }; fence.enableAfter = new[] { FenceHealth.EnableAfter.ThisFenceChopped }; fence.numberOfFences = new int[1];
             fence.disableobject = new[] { wall }; fence.disableAfter = new[] { FenceHealth.DisableAfter.NumberOfFencesChopped }; fence.numberOfFences1 = new[] { 1 };
         });
-        for (int swing = 0; swing < 2; swing++)
-        {
-            post.transform.position = new Vector3(0, 0, 20); Host.Step(0.05f);
-            post.transform.position = new Vector3(0, 1, 1); Host.Step(0.05f);
-            if (swing == 0) { Assert.Equal(0.125f, Get<Image>("FenceHealthSlider").fillAmount); Assert.False(gate.activeSelf); }
-        }
+        post.transform.position = new Vector3(0, 1, 1); Host.Step(0.05f);
+        Assert.Equal(0.125f, Get<Image>("FenceHealthSlider").fillAmount); Assert.False(gate.activeSelf);
+        post.transform.position = new Vector3(0, 0, 20); Host.Step(0.05f);
+        post.transform.position = new Vector3(0, 1, 1); Host.Step(0.05f);
         Assert.Equal("1", Count("Wood")); Assert.True(gate.activeSelf); Assert.False(wall.activeSelf);
         Assert.Equal("Untagged", post.tag);
         Host.Run(5.1f);

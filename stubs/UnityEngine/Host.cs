@@ -363,7 +363,6 @@ namespace UnityEngine
             {
                 case null: return true;
                 case WaitForSeconds s: return Time.time >= s.until;
-                case WaitForSecondsRealtime r: return Time.realtimeSinceStartup >= r.until;
                 case Coroutine c: return c.done;
                 case CustomYieldInstruction y: return !y.keepWaiting;
                 default: return true;
