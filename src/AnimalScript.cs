@@ -164,11 +164,6 @@ public class AnimalScript : MonoBehaviour {
 	
 	public void GetHit(int damage, bool showBlood = true){
 		
-		if (levelFailIfKilled) {
-			//show Level Fail
-			gameManager.StartCoroutine("LevelFailed", 1f);
-		}
-		
 		
 		// Partners are alerted only on the first hit. AnimalScript partners stop and stand in panic,
 		// all others chase the player.
@@ -212,6 +207,10 @@ public class AnimalScript : MonoBehaviour {
 			// isDead makes the food reward and the object changes run only once, even if hits keep
 			// coming after death.
 			if (!isDead) {
+				if (levelFailIfKilled) {
+					//show Level Fail
+					gameManager.StartCoroutine("LevelFailed", 1f);
+				}
 				if(isFood)
 					gameManager.AddFood (1);
 				StopCoroutine("runToSafe");

@@ -86,7 +86,7 @@ public class CollectResources : MonoBehaviour
             FishingProBar.Progressing(true);
         }
         else
-        { Player.GetComponent<Animator>().SetBool("isFishing", false); }
+        { Player.GetComponent<Animator>().SetBool("isFishing", false); FishingProBar.Progressing(false); }
     }
 
     public void FishingComplete()

@@ -54,8 +54,11 @@ public class DynamicObjectsZone : MonoBehaviour
     }
     public void RemoveCrates(Collider col)
     {
-        // Leaving does not re-check the requirements, and this class never invokes
-        // TriggerExitEvents.
+        // A crate leaving a zone whose requirements were met fires TriggerExitEvents.
+        if (crates.Count == Requiredcrates && cars.Count == requiredCars)
+        {
+            TriggerExitEvents.Invoke();
+        }
         crates.Remove(col.gameObject);
     }
 

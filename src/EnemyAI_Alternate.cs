@@ -181,7 +181,7 @@ public class EnemyAI_Alternate : MonoBehaviour {
                     {
                         // Each branch stops the other attack loop, so only one attack coroutine
                         // runs at a time.
-                        StopCoroutine("StartSwordAttack");
+                        StopCoroutine("StartMeleeAttack");
                         StartCoroutine("StartPunching");
                         inFightingStance = true;
                     }
@@ -326,6 +326,9 @@ public class EnemyAI_Alternate : MonoBehaviour {
 	{
 		if(alertPartnersAfter == AlertPartnersAfter.Both || alertPartnersAfter == AlertPartnersAfter.PlayerDetected)
 		{
+			// Set first, and even when there are no partners, so the alert runs at most once and
+			// partners that list each other do not alert back and forth.
+			partnersAlerted = true; 
 			//notify all partners that player is detected.
 			for (int i=0; i < partners.Length; i++)
 			{
@@ -342,9 +345,6 @@ public class EnemyAI_Alternate : MonoBehaviour {
 					partners[i].GetComponent<EnemyAI_Alternate>().PlayerDetected(); 
 				}
 			} 
-		
-			// Set even when there are no partners, so the alert runs at most once.
-			partnersAlerted = true; 
 		}
 	}
 

@@ -29,9 +29,10 @@ public class FenceHealth : MonoBehaviour {
 	}
 	
 	public void GetHit(){
+		// Untagged when it falls, so the weapons' hits stop there; a fallen fence takes no more
+		// hits.
+		if (FenceHealth1 <= 0) return;
 		uicontroller.StopCoroutine ("ShowFenceHealth");
-		// Untagged when it falls, so the weapons' hits stop there; a direct call after that takes
-		// health below zero and repeats the falling block below.
 		FenceHealth1--;
 		audioManager.transform.FindChild ("TreeHit").GetComponent<AudioSource> ().Play ();
 		uicontroller.StartCoroutine ("ShowFenceHealth", FenceHealth1);

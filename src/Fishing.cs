@@ -81,13 +81,13 @@ public class Fishing : MonoBehaviour
     public void OnButtonUp()
     {
         StartCoroutine("_Wait");
-        // _Wait hides the slider 3 seconds later, even if the player has started fishing again by
-        // then.
+        // _Wait hides the slider 3 seconds later, unless the player starts fishing again first.
         Pressed = false;
 
     }
     public void OnButtonDown()
     {
+        StopCoroutine("_Wait");
         Pressed = true;
     }
 

@@ -74,10 +74,10 @@ public class GameManager : MonoBehaviour
         Screen.SetResolution(1024, 576, true);
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
-        // This is the menu's preference: 0 disables shadows and 1 uses soft shadows. Other values
-        // leave the lights as set in the scene.
+        // This is the menu's preference: 0 disables shadows and 1 uses soft shadows. Other values,
+        // and levels 1 to 3, leave the lights as set in the scene.
         graphicsQuality = PlayerPrefs.GetInt("Graphics", 1);
-        if (Application.loadedLevel != 1 || Application.loadedLevel != 2 || Application.loadedLevel != 3)
+        if (Application.loadedLevel != 1 && Application.loadedLevel != 2 && Application.loadedLevel != 3)
         {
             if (graphicsQuality == 0)
             {

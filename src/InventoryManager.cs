@@ -372,8 +372,8 @@ public class InventoryManager : MonoBehaviour
 			{
 
 				GameObject fire = (GameObject)Instantiate (BonFire, rhit.point, Quaternion.identity);
-				// Tilts the fire so that this object's up axis maps onto the ground normal.
-				fire.transform.rotation = Quaternion.FromToRotation (transform.up, rhit.normal) * fire.transform.rotation;
+				// Tilts the fire so that its up axis maps onto the ground normal.
+				fire.transform.rotation = Quaternion.FromToRotation (fire.transform.up, rhit.normal) * fire.transform.rotation;
 
 				// Resources are taken only after the fire has been placed.
 				GM.RemoveWood (WdFire);
@@ -424,7 +424,7 @@ public class InventoryManager : MonoBehaviour
 			if (rhit.collider.gameObject.CompareTag ("Terrain")) 
 			{
 				GameObject shelter = (GameObject)Instantiate (Shelter, rhit.point, Quaternion.identity);
-				shelter.transform.rotation = Quaternion.FromToRotation (transform.up, rhit.normal) * shelter.transform.rotation;
+				shelter.transform.rotation = Quaternion.FromToRotation (shelter.transform.up, rhit.normal) * shelter.transform.rotation;
 
 				if(GameManager.isOpenWorld)
 				{
@@ -556,7 +556,7 @@ public class InventoryManager : MonoBehaviour
 		if(vC.currentHealth < vC.maxHealth)
 		{
 			ClearWarningText ();
-			vC.currentHealth = vC.currentHealth + Value;
+			vC.currentHealth = Mathf.Min(vC.currentHealth + Value, vC.maxHealth);
 			vHUD.GetHealth (vC.currentHealth);
 			GM.RemoveMeds (1);
 			ClearWarningText ();

@@ -60,7 +60,7 @@ public class ItemCrafting : MonoBehaviour
 			{
 				GameObject fire = (GameObject) Instantiate(BonFire,hit.point,Quaternion.identity);
 				// Tilts the fire so its up axis follows the ground normal on a slope.
-				fire.transform.rotation = Quaternion.FromToRotation(transform.up, hit.normal) * fire.transform.rotation;
+				fire.transform.rotation = Quaternion.FromToRotation(fire.transform.up, hit.normal) * fire.transform.rotation;
 			}
 			else
 			{

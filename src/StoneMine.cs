@@ -21,6 +21,7 @@ public class StoneMine : MonoBehaviour {
 	}
 
 	public void GetHit(){
+		if (_stoneHealth <= 0) return;
 		uicontroller.StopCoroutine ("ShowStoneHealth");
 		_stoneHealth--;
 		audioManager.transform.FindChild ("TreeHit").GetComponent<AudioSource> ().Play ();

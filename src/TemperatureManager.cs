@@ -56,8 +56,8 @@ public class TemperatureManager : MonoBehaviour
         // Determine Player Position:
         if (GM.player.transform.position.y < AltitudeLevel_1 && !L0)
         {
-            // Stops the running loop before the flags change, so two loops never run at the same
-            // time.
+            // Stops the running loop before the flags change, and StartTemperatureChange stops it
+            // again, so two loops never run at the same time.
             StopCoroutine("TemperatureChange");
             Falsify_Level_Booleans();
             L0 = true;
@@ -96,6 +96,8 @@ public class TemperatureManager : MonoBehaviour
 
     public void StartTemperatureChange()
     {
+        // Two band changes within half a second leave two pending starts; the later one wins.
+        StopCoroutine("TemperatureChange");
         StartCoroutine("TemperatureChange");
     }
 

@@ -19,6 +19,9 @@ public class ThunderEffect : MonoBehaviour
     public void StartThunderEffect()
     {
         Lightning = true;
+        // Loops still waiting from an earlier start end here, so only one of each runs.
+        StopCoroutine("Thunder");
+        StopCoroutine("PlaySound");
         StartCoroutine("Thunder");
         StartCoroutine("PlaySound");
     }

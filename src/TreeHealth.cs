@@ -21,6 +21,7 @@ public class TreeHealth : MonoBehaviour {
 	}
 
 	public void GetHit(){
+		if (CurrentHealth <= 0) return;
 		uicontroller.StopCoroutine ("ShowTreeHealth");
 		CurrentHealth--;
 		audioManager.transform.FindChild ("TreeHit").GetComponent<AudioSource> ().Play ();

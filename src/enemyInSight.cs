@@ -91,6 +91,9 @@ public class enemyInSight : MonoBehaviour
             }
         }
 
+        // Pedestrians and animals leave the list as enemies do.
+        if (col.gameObject.CompareTag("Pedestrian") || col.gameObject.CompareTag("Animal")) { playerscript.enemiesInSight.Remove(col.gameObject); }
+
         // Pedestrians leaving range are deactivated and cleared of nodes, so they can be reused
         // later.
         if (col.gameObject.CompareTag("Pedestrian") && col.gameObject.GetComponent<EnemyAI_Alternate>().Check == false)

@@ -255,7 +255,9 @@ public class EnemyTests : EngineTest
         var ai = Npc(AT.HandToHand, 5, false);
         var partner = Npc(AT.HandToHand, 9, false);
         ai.partners = new[] { partner.gameObject };
-        ai.alertPartnersAfter = EnemyAI_Alternate.AlertPartnersAfter.PlayerDetected;
+        partner.partners = new[] { ai.gameObject };
+        ai.DetectedSpeed = 3.5f;
+        ai.alertPartnersAfter = partner.alertPartnersAfter = EnemyAI_Alternate.AlertPartnersAfter.PlayerDetected;
         var eye = Vision(ai, Sight.FrontVision, 2);
         Host.Run(1);
         var player = Find("Player").transform;
@@ -300,6 +302,7 @@ public class EnemyTests : EngineTest
         var deer = Animal(2.6f, partner.gameObject, safe);
         var radar = Make.Obj("radarSprite", deer.gameObject);
         radar.AddComponent<SpriteRenderer>();
+        deer.levelFailIfKilled = true;
         var ps = Get<PlayerScript>("Player");
         ps.Select_Axe();
         ps.SetMeleeHittingTrue(); // the swing's animation event
@@ -309,9 +312,12 @@ public class EnemyTests : EngineTest
         Host.Run(3);
         Assert.True(Vector3.Distance(deer.transform.position, safe.position) < 1);
         Assert.False(deer.isRunToSafe);
+        Assert.False(Find("LevelFailedPanel").activeSelf);
         deer.GetHit(50);
         Assert.True(deer.isDead);
         Assert.False(radar.activeSelf);
+        Host.Run(1.1f);
+        Assert.True(Find("LevelFailedPanel").activeSelf);
     }
 
     [Theory]
@@ -416,6 +422,7 @@ public class EnemyTests : EngineTest
         Walk(2, -1);
         Assert.False(ped.gameObject.activeSelf);
         Assert.Null(ped.ParentNode);
+        Assert.Empty(Get<PlayerScript>("Player").enemiesInSight);
         Walk(2);
         Assert.True(ped.gameObject.activeSelf);
 

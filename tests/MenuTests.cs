@@ -62,7 +62,7 @@ public class MenuTests : EngineTest
         Click("Settings");
         Assert.False(Get<EasyTween>("SettingsPanel").IsObjectOpened());
 
-        Host.LoadScene(1);
+        Host.LoadScene(4);
         Get<Light>("Directional Light").shadows = LightShadows.Soft;
         Host.Step(0.05f);
         Assert.Equal(LightShadows.None, Get<Light>("Directional Light").shadows);
@@ -74,7 +74,7 @@ public class MenuTests : EngineTest
     public void M3_GameManager_ShadowsFollowGraphicsOnlyForKnownValues(int graphics, LightShadows expected)
     {
         PlayerPrefs.SetInt("Graphics", graphics);
-        Host.LoadScene(1);
+        Host.LoadScene(4);
         Get<Light>("Directional Light").shadows = LightShadows.Hard;
         Host.Step(0.05f);
         Assert.Equal(expected, Get<Light>("Directional Light").shadows);

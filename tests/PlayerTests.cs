@@ -89,7 +89,7 @@ public class PlayerTests : EngineTest
         return c;
     }
 
-    static void CrateZone(int required, UnityAction onFull)
+    static void CrateZone(int required, UnityAction onFull, UnityAction onLeft = null)
     {
         var zone = Box("DropZone", "Untagged", 20, Vector3.one * 4, true).AddComponent<DynamicObjectsZone>();
         zone.Requiredcrates = required;
@@ -97,6 +97,8 @@ public class PlayerTests : EngineTest
         zone.cars = new List<GameObject>();
         zone.TriggerEnterEvents = new DynamicObjectsZone.TriggerEvents();
         zone.TriggerEnterEvents.AddListener(onFull);
+        zone.TriggerExitEvents = new DynamicObjectsZone.TriggerEvents();
+        if (onLeft != null) zone.TriggerExitEvents.AddListener(onLeft);
     }
 
     /// <summary>The player's sight: a wide trigger with enemyInSight.</summary>
@@ -514,8 +516,8 @@ public class PlayerTests : EngineTest
     public void P9_Rule_ZoneFiresOnlyOnTheExactCrateCount()
     {
         Play();
-        int fired = 0;
-        CrateZone(2, () => fired++);
+        int fired = 0, left = 0;
+        CrateZone(2, () => fired++, () => left++);
         var crates = new[] { Crate(40), Crate(45), Crate(50) };
         var seen = new List<int>();
         foreach (var c in crates)
@@ -528,6 +530,7 @@ public class PlayerTests : EngineTest
         Put(crates[1].transform, 0, 45);
         Put(crates[2].transform, 0, 50);
         Host.Step(0.02f);
+        Assert.Equal(1, left);
         Put(crates[2].transform, 0, 20);
         Host.Step(0.02f);
         Assert.Equal(2, fired);

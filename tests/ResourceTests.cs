@@ -195,11 +195,11 @@ public class ResourceTests : PlayedLevelTest
     [Fact]
     public void R7_Consumables_FoodWaterMedsRestoreAndAreUsedUp()
     {
-        Level(); UI.HungerSlider.value = UI.ThirstSlider.value = 50; Hp.currentHealth = 50;
+        Level(); UI.HungerSlider.value = UI.ThirstSlider.value = 50; Hp.currentHealth = 90;
         GM.AddFood(1); GM.AddWater(1); GM.AddMeds(1);
         Click("InventoryButton"); Click("Eat"); Click("Drink"); Click("Heal");
         Assert.Equal(75, UI.HungerSlider.value); Assert.Equal(75, UI.ThirstSlider.value);
-        Assert.Equal(75, Hp.currentHealth); Assert.Equal(75, Get<vHUDController>("HUD").healthSlider.value);
+        Assert.Equal(100, Hp.currentHealth); Assert.Equal(100, Get<vHUDController>("HUD").healthSlider.value);
         Assert.Equal("0", Count("Food")); Assert.Equal("0", Count("Water")); Assert.Equal("0", Count("Meds"));
     }
 
@@ -269,7 +269,9 @@ public class ResourceTests : PlayedLevelTest
         Assert.True(f._Slider_Parent.activeSelf);
         f.OnButtonUp(); Host.Run(1);
         Assert.Equal("0", Count("Food")); Assert.False(f._Slider_Parent.activeSelf);
-        f.OnButtonDown(); Host.Run(9.5f);
+        f.OnButtonDown(); Host.Run(2.5f);
+        Assert.True(f._Slider_Parent.activeSelf);
+        Host.Run(7);
         Assert.Equal("2", Count("Food"));
     }
 
@@ -285,7 +287,9 @@ public class ResourceTests : PlayedLevelTest
             bar.TriggerProgressComplete_Events.AddListener(cr.FishingComplete);
             cr.FishingProBar = bar;
         });
-        cr.Fishing(true); Host.Run(2.2f);
+        cr.Fishing(true); Host.Run(1); cr.Fishing(false); Host.Run(2);
+        Assert.Equal("0", Count("Food"));
+        cr.Fishing(true); Host.Run(2.8f);
         Assert.Equal("2", Count("Food")); Assert.False(Player.GetComponent<Animator>().GetBool("isFishing"));
     }
 
@@ -324,6 +328,7 @@ public class ResourceTests : PlayedLevelTest
         post.transform.position = new Vector3(0, 1, 1); Host.Step(0.05f);
         Assert.Equal("1", Count("Wood")); Assert.True(gate.activeSelf); Assert.False(wall.activeSelf);
         Assert.Equal("Untagged", post.tag);
+        fence.GetHit(); Assert.Equal("1", Count("Wood"));
         Host.Run(5.1f);
         Assert.False(fence.gameObject.activeSelf);
     }
@@ -372,5 +377,7 @@ public class ResourceTests : PlayedLevelTest
         Assert.Equal(0f, img.CanvasAlpha, 2); Assert.False(tween.IsObjectOpened());
         Host.Run(1.1f);
         Assert.False(pop.activeSelf);
+        pop.SetActive(true); Host.Step(0.05f);
+        Assert.True(img.CanvasAlpha > 0.8f);
     }
 }

@@ -97,6 +97,14 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
+    public void S3_Rule_TwoBandsWithinHalfASecond_OneColdLoop()
+    {
+        Level(); Player.transform.position = new Vector3(0, 20, 0); Host.Run(0.1f);
+        Player.transform.position = new Vector3(0, 40, 0); Host.Run(14.7f);
+        Assert.Equal(51, UI.TemperatureSlider.value);
+    }
+
+    [Fact]
     public void S3_ColdDamageAtMaximum_EndsWhenWarmingLowDown()
     {
         Level(); UI.TemperatureSlider.value = 100; Player.transform.position = new Vector3(0, 90, 0);

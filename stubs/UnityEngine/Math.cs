@@ -155,6 +155,7 @@ namespace UnityEngine
         public const float Infinity = float.PositiveInfinity;
         public const float Rad2Deg = 180f / PI;
         public static float Max(float a, float b) { return Math.Max(a, b); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
