@@ -43,7 +43,7 @@ public class AnimalScript : MonoBehaviour {
 	
 	private AICharacterControl aicc;
 	
-	private SpriteRenderer[] s;
+	private SpriteRenderer[] sprites;
 	
 	public GameObject bloodParticle;
 	
@@ -227,14 +227,14 @@ public class AnimalScript : MonoBehaviour {
 						// foodCount has already been raised by this kill, so a value of N fires on
 						// the Nth food kill, and only when the count is exactly N.
 						if (gameManager.foodCount == numberOfEnemies1 [i]) {
-							GameObject ii = (GameObject)Instantiate (instantiateObject [i].gameObject);
-							ii.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.1f, transform.position.z);
-							ii.SetActive (true);
+							GameObject g = (GameObject)Instantiate (instantiateObject [i].gameObject);
+							g.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.1f, transform.position.z);
+							g.SetActive (true);
 						}
 					} else if (instantiateAfter [i] == EnableAfter.ThisEnemyKilled) {
-						GameObject ii = (GameObject)Instantiate (instantiateObject [i].gameObject);
-						ii.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.1f, transform.position.z);
-						ii.SetActive (true);
+						GameObject g = (GameObject)Instantiate (instantiateObject [i].gameObject);
+						g.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.1f, transform.position.z);
+						g.SetActive (true);
 					}
 				}
 				
@@ -289,8 +289,8 @@ public class AnimalScript : MonoBehaviour {
 					GetComponent<Rigidbody> ().isKinematic = true;
 				}
 				
-				s = gameObject.GetComponentsInChildren<SpriteRenderer> ();
-				foreach (SpriteRenderer sr in s) {
+				sprites = gameObject.GetComponentsInChildren<SpriteRenderer> ();
+				foreach (SpriteRenderer sr in sprites) {
 					if (sr.transform.name == "radarSprite") {
 						sr.transform.gameObject.SetActive (false);
 					}

@@ -3,13 +3,13 @@ using UnityEngine;
 public class CaptureScreen : MonoBehaviour
 {
 
-    int num;
+    int screenshotNumber;
 
     // Use this for initialization
     void Start()
     {
         // The counter is stored across runs so new screenshots don't reuse earlier file names.
-        num = PlayerPrefs.GetInt("Screenshot", 1);
+        screenshotNumber = PlayerPrefs.GetInt("Screenshot", 1);
     }
 
     // Update is called once per frame
@@ -20,9 +20,9 @@ public class CaptureScreen : MonoBehaviour
 
             // The post-increment names this file with the current number and saves the next one.
             // The factor 4 renders at four times the screen size.
-            Application.CaptureScreenshot("Screenshot" + num++ + ".png", 4);
+            Application.CaptureScreenshot("Screenshot" + screenshotNumber++ + ".png", 4);
 
-            PlayerPrefs.SetInt("Screenshot", num);
+            PlayerPrefs.SetInt("Screenshot", screenshotNumber);
         }
     }
 }

@@ -78,9 +78,9 @@ public class CollectResources : MonoBehaviour
 
     }
 
-    public void Fishing(bool isSkinning)
+    public void Fishing(bool isFishing)
     {
-        if (isSkinning)
+        if (isFishing)
         {
             Player.GetComponent<Animator>().SetBool("isFishing", true);
             FishingProBar.Progressing(true);

@@ -74,7 +74,7 @@ public class EnemyAI_Alternate : MonoBehaviour {
 
 
     //Melee Attack
-    private int EAS;
+    private int attackSoundIndex;
 
 
     [HideInInspector] public NavMeshAgent nma;
@@ -304,14 +304,14 @@ public class EnemyAI_Alternate : MonoBehaviour {
 		{
 			// Plays the attack sounds in order. When the index runs past the end, this call resets
 			// it to 0 and plays no sound.
-			if(EAS <= EnemyAttackSounds.Length -1)
+			if(attackSoundIndex <= EnemyAttackSounds.Length -1)
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(EnemyAttackSounds[EAS]);
-				EAS++;
+				gameObject.GetComponent<AudioSource>().PlayOneShot(EnemyAttackSounds[attackSoundIndex]);
+				attackSoundIndex++;
 			}
 			else
 			{
-				EAS = 0;
+				attackSoundIndex = 0;
 			}
 		}
 	}

@@ -87,7 +87,7 @@ public class InventoryManager : MonoBehaviour
 	int WaMeds = 1;
 	#endregion
 
-	#region -------- SPRAERS --------
+	#region -------- SPEARS --------
 	int WdSpear = 2;
 	int StSpear = 2;
 	#endregion

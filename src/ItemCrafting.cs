@@ -46,13 +46,13 @@ public class ItemCrafting : MonoBehaviour
 	public void CraftBonFire()
 	{
 		RaycastHit hit;
-		Vector3 rayDir = BonfireSpawnpoint.transform.position;
+		Vector3 rayOrigin = BonfireSpawnpoint.transform.position;
 
 		// Casts straight down from the spawn point, so the point must sit above the ground or the
 		// ray misses and nothing is spawned.
-		if(Physics.Raycast(rayDir,Vector3.down,out hit))
+		if(Physics.Raycast(rayOrigin,Vector3.down,out hit))
 		{
-			Debug.DrawRay(rayDir,Vector3.down,Color.magenta,30);
+			Debug.DrawRay(rayOrigin,Vector3.down,Color.magenta,30);
 
 			// Only ground tagged "Terrain" takes a fire, so a hit on a rock or prop spawns
 			// nothing.

@@ -47,18 +47,18 @@ public class Shelter_Values : MonoBehaviour {
 	}
 
 	public void AddShelter(GameObject Shelter){
-					var trasform = Shelter.transform;
-					ShelterValues.Add (new Shelter_Transforms (Shelter.name, trasform.position, trasform.localEulerAngles));
+					var shelterTransform = Shelter.transform;
+					ShelterValues.Add (new Shelter_Transforms (Shelter.name, shelterTransform.position, shelterTransform.localEulerAngles));
 
 					// Keys use the object's name, so two shelters with the same name overwrite
 					// each other's entries while the count still rises.
 					Save_String(Key+Shelter.name, Shelter.name);
-					Save_Float (Key+Shelter.name + " PositionX", trasform.position.x);
-					Save_Float(Key+Shelter.name + " PositionY", trasform.position.y);
-					Save_Float (Key+Shelter.name + " PositionZ", trasform.position.z);
-					Save_Float (Key+Shelter.name + " RotationX", trasform.localEulerAngles.x);
-					Save_Float (Key+Shelter.name + " RotationY", trasform.localEulerAngles.y);
-					Save_Float (Key+Shelter.name + " RotationZ", trasform.localEulerAngles.z);
+					Save_Float (Key+Shelter.name + " PositionX", shelterTransform.position.x);
+					Save_Float(Key+Shelter.name + " PositionY", shelterTransform.position.y);
+					Save_Float (Key+Shelter.name + " PositionZ", shelterTransform.position.z);
+					Save_Float (Key+Shelter.name + " RotationX", shelterTransform.localEulerAngles.x);
+					Save_Float (Key+Shelter.name + " RotationY", shelterTransform.localEulerAngles.y);
+					Save_Float (Key+Shelter.name + " RotationZ", shelterTransform.localEulerAngles.z);
 
 					// The count is written last; a shelter is only restored on reload once this
 					// value covers its index.

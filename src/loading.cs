@@ -19,13 +19,13 @@ public class loading : MonoBehaviour {
         // Forces 1024x576 fullscreen before anything is shown.
         Screen.SetResolution(1024, 576, true);
 
-        StartCoroutine(st());
+        StartCoroutine(SplashSequence());
 
         // PlayUIAnim toggles each time it is called, so the calls alternate fading in and out.
         fadePanel.GetComponent<PlayUIAnim>().PlayAnim();
     }
 
-    IEnumerator st()
+    IEnumerator SplashSequence()
     {
         yield return new WaitForSeconds(5);
         fadePanel.GetComponent<PlayUIAnim>().PlayAnim();
