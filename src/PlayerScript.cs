@@ -144,9 +144,9 @@ public class PlayerScript : MonoBehaviour {
 
 	public void SelectNextWeapon()
 	{
-		// Cycles None -> Melee -> None. The casts compare enum values, so a new WeaponState must
-		// be added before Melee or the wrap will skip it.
-		if ((int)weaponState == (int)WeaponState.Melee)
+		// Cycles None -> Melee -> None. A new WeaponState must be added before Melee or the wrap
+		// will skip it.
+		if (weaponState == WeaponState.Melee)
 		{
 			weaponState = WeaponState.None;
 		}
@@ -155,7 +155,7 @@ public class PlayerScript : MonoBehaviour {
 			weaponState++;
 		}
 
-		if ((int)weaponState == (int)WeaponState.None)
+		if (weaponState == WeaponState.None)
 		{
 			SpecialAttack_Button.SetActive(true);
 			Attack_Button.SetActive(true);
@@ -167,7 +167,7 @@ public class PlayerScript : MonoBehaviour {
 			FireButton.SetActive(false);
 			GunMesh.SetActive(false);
 		}
-		else if ((int)weaponState == (int)WeaponState.Melee)
+		else if (weaponState == WeaponState.Melee)
 		{
 			SpecialAttack_Button.SetActive(true);
 			Attack_Button.SetActive(false);

@@ -296,7 +296,7 @@ public class UIController : MonoBehaviour
         TreeHealth.SetActive(true);
         // Example: 30 of 120 health gives a fill of 0.25. A TotalHealth of 0 gives NaN or
         // infinity.
-        TreeHealth.transform.FindChild("TreeHealthSlider").GetComponent<UnityEngine.UI.Image>().fillAmount = (val / TotalVal) * 1;
+        TreeHealth.transform.FindChild("TreeHealthSlider").GetComponent<UnityEngine.UI.Image>().fillAmount = val / TotalVal;
         yield return new WaitForSeconds(5);
         TreeHealth.SetActive(false);
 
@@ -307,7 +307,7 @@ public class UIController : MonoBehaviour
 
         FenceHealth.SetActive(true);
         // Fence health is shown against a fixed maximum of 8. Example: 6 gives a fill of 0.75.
-        FenceHealth.transform.FindChild("FenceHealthSlider").GetComponent<UnityEngine.UI.Image>().fillAmount = (val / 8) * 1;
+        FenceHealth.transform.FindChild("FenceHealthSlider").GetComponent<UnityEngine.UI.Image>().fillAmount = val / 8;
         yield return new WaitForSeconds(5);
         FenceHealth.SetActive(false);
 
@@ -319,7 +319,7 @@ public class UIController : MonoBehaviour
         float val = Obj.GetComponent<StoneMine>()._stoneHealth;
         float TotalVal = Obj.GetComponent<StoneMine>().TotalHealth;
         StoneHealth.SetActive(true);
-        StoneHealth.transform.FindChild("StoneHealthSlider").GetComponent<UnityEngine.UI.Image>().fillAmount = (val / TotalVal) * 1;
+        StoneHealth.transform.FindChild("StoneHealthSlider").GetComponent<UnityEngine.UI.Image>().fillAmount = val / TotalVal;
         yield return new WaitForSeconds(5);
         StoneHealth.SetActive(false);
 

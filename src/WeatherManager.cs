@@ -158,8 +158,7 @@ public class WeatherManager : MonoBehaviour {
 
 		// The int overload excludes the upper bound, so this picks 0 to 14. Snow codes 21 and 22
 		// are reached only through ManuallyChangeWeather.
-		int TempRandomValue = Random.Range (0, 15);
-		ChangeWeatherType (TempRandomValue);
+		ChangeWeatherType (Random.Range (0, 15));
 
 		RandomWeatherChangeTime = Random.Range (60.0f, 70.0f);
 
