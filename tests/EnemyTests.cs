@@ -10,7 +10,7 @@ using Xunit;
 using AT = EnemyAI_Alternate.ATTACK_TYPE;
 using Sight = PlayerDetectedAnimal.VisionType;
 
-/// <summary>Enemies and animals (E1–E7) in level 1, with the player at the origin.</summary>
+/// <summary>Enemies and animals in level 1, with the player at the origin.</summary>
 public class EnemyTests : EngineTest
 {
     static vTopDownController Motor { get { return Get<vTopDownController>("Player"); } }
@@ -159,7 +159,7 @@ public class EnemyTests : EngineTest
     [InlineData(AT.HandToHand, 95)]
     [InlineData(AT.MeleeWeapon, 90)]
     [InlineData(AT.RangedWeapon, 80)]
-    public void E1_DetectedNpcInRange_HitsPlayer(AT type, float health)
+    public void DetectedNpcInRange_HitsPlayer(AT type, float health)
     {
         StartLevel(1);
         var ai = Npc(type, 2.2f);
@@ -170,7 +170,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E1_RangedBurst_RefillsAfterReload()
+    public void RangedBurst_RefillsAfterReload()
     {
         StartLevel(1);
         var gun = Npc(AT.RangedWeapon, 2.2f).GetComponentInChildren<WeaponScript>();
@@ -184,7 +184,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E2_GetHit_HurtsAndDetects_SecondHitKillsAndRemoves()
+    public void GetHit_HurtsAndDetects_SecondHitKillsAndRemoves()
     {
         StartLevel(1);
         var ai = Npc(AT.HandToHand, 4, false);
@@ -206,7 +206,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E2_KillEvents_FireOnlyOnTheExactKill()
+    public void KillEvents_FireOnlyOnTheExactKill()
     {
         StartLevel(1);
         Get<GameManager>("GameManager").levelEnemies = 3;
@@ -229,7 +229,7 @@ public class EnemyTests : EngineTest
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void E2_CallGetHitOrCar_KillsNpc(bool car)
+    public void CallGetHitOrCar_KillsNpc(bool car)
     {
         StartLevel(1);
         var ai = Npc(AT.HandToHand, 4, false);
@@ -249,7 +249,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E3_FrontVision_SeesPlayer_NpcChasesAndAlertsPartner()
+    public void FrontVision_SeesPlayer_NpcChasesAndAlertsPartner()
     {
         StartLevel(1);
         var ai = Npc(AT.HandToHand, 5, false);
@@ -271,7 +271,7 @@ public class EnemyTests : EngineTest
     [Theory]
     [InlineData(false, true)]
     [InlineData(true, false)]
-    public void E3_RearVision_IgnoresCrouchedPlayer(bool crouch, bool detected)
+    public void RearVision_IgnoresCrouchedPlayer(bool crouch, bool detected)
     {
         StartLevel(1);
         Motor.crouch = crouch;
@@ -282,7 +282,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E3_CameraSight_FailsLevel()
+    public void CameraSight_FailsLevel()
     {
         StartLevel(1);
         var ai = Npc(AT.HandToHand, 5, false);
@@ -293,7 +293,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E4_PlayerHitsAnimal_ItFleesAndPartnerPanics()
+    public void PlayerHitsAnimal_ItFleesAndPartnerPanics()
     {
         StartLevel(1);
         var safe = Make.Obj("SafePoint").transform;
@@ -323,7 +323,7 @@ public class EnemyTests : EngineTest
     [Theory]
     [InlineData(true, 85)]
     [InlineData(false, 100)]
-    public void E4_AnimalAttack_BitesOnlyInHittingWindow(bool swing, float health)
+    public void AnimalAttack_BitesOnlyInHittingWindow(bool swing, float health)
     {
         StartLevel(1);
         var wolf = Npc(AT.HandToHand, 2.2f);
@@ -360,7 +360,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E5_Waypoints_LoopAround()
+    public void Waypoints_LoopAround()
     {
         StartLevel(1);
         var r = Walker(true);
@@ -377,7 +377,7 @@ public class EnemyTests : EngineTest
     [InlineData(false, false)]
     [InlineData(true, false)]
     [InlineData(false, true)]
-    public void E5_OneWay_EndsFrozen_Destroyed_OrAtStopPoint(bool destroy, bool stop)
+    public void OneWay_EndsFrozen_Destroyed_OrAtStopPoint(bool destroy, bool stop)
     {
         StartLevel(1);
         var r = Walker(false);
@@ -393,7 +393,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E6_Pedestrians_PlacedInRange_PooledOutOfRange_BackFromEnemyInWater()
+    public void Pedestrians_PlacedInRange_PooledOutOfRange_BackFromEnemyInWater()
     {
         StartLevel(1);
         var prefab = Npc(AT.HandToHand, 0, false);
@@ -439,7 +439,7 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
-    public void E7_HealthBar_ScalesWithHealth_RemovedAtZero()
+    public void HealthBar_ScalesWithHealth_RemovedAtZero()
     {
         StartLevel(1);
         var ai = Npc(AT.HandToHand, 4, false);

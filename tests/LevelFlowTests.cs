@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Level intro, cutscenes, pause, win and fail, warnings, tutorial, story text and hint zones (L1–L10).</summary>
+/// <summary>Level intro, cutscenes, pause, win and fail, warnings, tutorial, story text and hint zones.</summary>
 public class LevelFlowTests : EngineTest
 {
     static UIController UI() { return Get<UIController>("UIController"); }
@@ -35,7 +35,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L1_Intro_ShowsTitleThenOpensTutorialPanel()
+    public void Intro_ShowsTitleThenOpensTutorialPanel()
     {
         Host.LoadScene(1);
         Host.Step(0.05f);
@@ -51,7 +51,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L1_DirectStart_ShowsGameAtOnce()
+    public void DirectStart_ShowsGameAtOnce()
     {
         Host.LoadScene(1);
         Host.Step(0.05f);
@@ -63,7 +63,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L2_Cutscenes_PlayInTurnThenHandOver()
+    public void Cutscenes_PlayInTurnThenHandOver()
     {
         Host.LoadScene(1);
         var cuts = Get<CutSceneManager_New>("GameManager");
@@ -89,7 +89,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L3_Pause_FreezesAndResumes()
+    public void Pause_FreezesAndResumes()
     {
         StartLevel(1);
         Click("SkipTutorial");
@@ -111,7 +111,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L4_LevelComplete_ShowsPanelUnlocksNextAndRestarts()
+    public void LevelComplete_ShowsPanelUnlocksNextAndRestarts()
     {
         PlayerPrefs.SetInt("LevelsUnlocked", 3);
         StartLevel(3);
@@ -133,7 +133,7 @@ public class LevelFlowTests : EngineTest
     [Theory]
     [InlineData(5, 2, 5)]
     [InlineData(10, 10, 10)]
-    public void L4_LevelsUnlocked_OnlyRisesAndStopsAt10(int saved, int level, int expected)
+    public void LevelsUnlocked_OnlyRisesAndStopsAt10(int saved, int level, int expected)
     {
         PlayerPrefs.SetInt("LevelsUnlocked", saved);
         Host.LoadScene(level);
@@ -145,7 +145,7 @@ public class LevelFlowTests : EngineTest
     [Theory]
     [InlineData(1, 2)]
     [InlineData(10, 0)]
-    public void L4_LoadNextLevel_LoadsNextSceneOrMenuAfterLast(int level, int expected)
+    public void LoadNextLevel_LoadsNextSceneOrMenuAfterLast(int level, int expected)
     {
         StartLevel(level);
         UI().LevelComplete();
@@ -157,7 +157,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L5_LevelFailed_ShowsFailedPanelThenMenu()
+    public void LevelFailed_ShowsFailedPanelThenMenu()
     {
         StartLevel(1);
         Get<GameManager>("GameManager").StartCoroutine("LevelFailed", 1f);
@@ -173,7 +173,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L5_LevelFailed_WithoutPlayerPausesGame()
+    public void LevelFailed_WithoutPlayerPausesGame()
     {
         StartLevel(1);
         Object.Destroy(Find("Player"));
@@ -185,7 +185,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L6_Warning_ShowsEachMessageForFiveSeconds()
+    public void Warning_ShowsEachMessageForFiveSeconds()
     {
         StartLevel(1);
         UI().ShowWarning("Need wood");
@@ -201,7 +201,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L7_DriveInput_SwapsSteeringAndButtons()
+    public void DriveInput_SwapsSteeringAndButtons()
     {
         UIController.isSteering = false;
         Host.LoadScene(1);
@@ -216,7 +216,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L8_Tutorial_StepsThroughToFirstBreakPoint()
+    public void Tutorial_StepsThroughToFirstBreakPoint()
     {
         StartLevel(1);
         var tm = Get<TutorialManager>("UIController");
@@ -244,7 +244,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L8_StopTutorial_ShowsWholeHudAndEndsSteps()
+    public void StopTutorial_ShowsWholeHudAndEndsSteps()
     {
         StartLevel(1);
         Click("SkipTutorial");
@@ -257,7 +257,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L9_StoryText_TypesOneCharacterAtATimeAndDelaySkips()
+    public void StoryText_TypesOneCharacterAtATimeAndDelaySkips()
     {
         var panel = Make.Obj("Story");
         AutoType type = null;
@@ -283,7 +283,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L10_HintZone_AppliesEnterExitActionsAndPages()
+    public void HintZone_AppliesEnterExitActionsAndPages()
     {
         StartLevel(1);
         Click("SkipTutorial");
@@ -322,7 +322,7 @@ public class LevelFlowTests : EngineTest
     }
 
     [Fact]
-    public void L10_OldHintZone_FiresEventsSkipsAndTypesPages()
+    public void OldHintZone_FiresEventsSkipsAndTypesPages()
     {
         StartLevel(1);
         TriggerActionScript_Old zone = null;

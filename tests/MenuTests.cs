@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Splash, main menu, settings, links, mode selection and level loading (M1–M6).</summary>
+/// <summary>Splash, main menu, settings, links, mode selection and level loading.</summary>
 public class MenuTests : EngineTest
 {
     static void Menu() { Host.LoadScene(0); Host.Run(13); }
@@ -12,7 +12,7 @@ public class MenuTests : EngineTest
     static Button NewResume(string name) { return Find("New_Resume").transform.FindChild(name).GetComponent<Button>(); }
 
     [Fact]
-    public void M1_Splash_ShowsMenuAfterAd()
+    public void Splash_ShowsMenuAfterAd()
     {
         Host.LoadScene(0);
         Host.Run(5);
@@ -26,7 +26,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void M2_MainMenu_UnlocksSavedLevelsAndSwitchesToLevelSelect()
+    public void MainMenu_UnlocksSavedLevelsAndSwitchesToLevelSelect()
     {
         PlayerPrefs.SetInt("LevelsUnlocked", 3);
         PlayerPrefs.SetInt("Graphics", 0);
@@ -50,7 +50,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void M3_Graphics_LowQSavedAndAppliedToLevelShadows()
+    public void Graphics_LowQSavedAndAppliedToLevelShadows()
     {
         Menu();
         Click("Settings");
@@ -71,7 +71,7 @@ public class MenuTests : EngineTest
     [Theory]
     [InlineData(1, LightShadows.Soft)]
     [InlineData(2, LightShadows.Hard)]
-    public void M3_GameManager_ShadowsFollowGraphicsOnlyForKnownValues(int graphics, LightShadows expected)
+    public void GameManager_ShadowsFollowGraphicsOnlyForKnownValues(int graphics, LightShadows expected)
     {
         PlayerPrefs.SetInt("Graphics", graphics);
         Host.LoadScene(4);
@@ -81,7 +81,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void M4_Links_OpenTheirUrlsWithButtonSound()
+    public void Links_OpenTheirUrlsWithButtonSound()
     {
         Menu();
         foreach (var name in new[] { "More", "Rate", "NinjaWarLord", "PrivacyPolicy" }) Click(name);
@@ -92,7 +92,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void M5_ModeSelection_FreshNewGameResetsAndLoadsOpenWorld()
+    public void ModeSelection_FreshNewGameResetsAndLoadsOpenWorld()
     {
         PlayerPrefs.SetInt("Wood", 7);
         GameManager.isOpenWorld = true;
@@ -114,7 +114,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void M5_NewGame_WithSaveAsksFirst()
+    public void NewGame_WithSaveAsksFirst()
     {
         PlayerPrefs.SetInt("New_Game", 1);
         PlayerPrefs.SetInt("Wood", 7);
@@ -141,7 +141,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void M5_Resume_KeepsSaveAndLoadsOpenWorld()
+    public void Resume_KeepsSaveAndLoadsOpenWorld()
     {
         PlayerPrefs.SetInt("New_Game", 1);
         PlayerPrefs.SetInt("Wood", 7);
@@ -155,7 +155,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void M6_LevelLoad_ShowsLoadingWithHintsThenBuildsLevel()
+    public void LevelLoad_ShowsLoadingWithHintsThenBuildsLevel()
     {
         LevelSelect();
         Click("LevelSelect");

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Characters.ThirdPerson;
 using Xunit;
 
-/// <summary>The player jobs P1–P10: weapons, melee, gun, bow, blades, takedowns, targeting, water, crates, buttons.</summary>
+/// <summary>The player's weapons, melee, gun, bow, blades, takedowns, targeting, water, crates and buttons.</summary>
 public class PlayerTests : EngineTest
 {
     /// <summary>Level 1 with the tutorial skipped, so the whole HUD is in play.</summary>
@@ -124,14 +124,12 @@ public class PlayerTests : EngineTest
         Host.Step(0.02f);
     }
 
-    // ---- One test a job ----
-
     [Theory]
     [InlineData(0, "Attack")]
     [InlineData(1, "AxeAttack")]
     [InlineData(2, "SpearAttack")]
     [InlineData(3, "BowAttack")]
-    public void P1_WeaponButtons_ShowChosenWeaponAndItsButton(int weapon, string button)
+    public void WeaponButtons_ShowChosenWeaponAndItsButton(int weapon, string button)
     {
         var ps = Play();
         ps.Select_Spear();
@@ -143,7 +141,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P1_NextWeaponAndGun_ToggleTheirButtons()
+    public void NextWeaponAndGun_ToggleTheirButtons()
     {
         var ps = Play();
         ps.SelectNextWeapon();
@@ -157,7 +155,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P2_Melee_AxeSwingHitsEnemy()
+    public void Melee_AxeSwingHitsEnemy()
     {
         var ps = Play();
         ps.Select_Axe();
@@ -178,7 +176,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P2_SpearCombo_ChainsB1B2B3ThenRests()
+    public void SpearCombo_ChainsB1B2B3ThenRests()
     {
         var ps = Play();
         ps.Select_Spear();
@@ -194,7 +192,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P3_Gun_ShotHitsEnemyAhead()
+    public void Gun_ShotHitsEnemyAhead()
     {
         var ps = Play();
         ps.Equip_Unequip_Gun();
@@ -211,7 +209,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P4_Bow_SpendsArrowThatFliesAtTheNearestEnemy()
+    public void Bow_SpendsArrowThatFliesAtTheNearestEnemy()
     {
         var ps = Play();
         Sight(ps);
@@ -234,7 +232,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P5_Blades_ThrowHitsEnemyAndEndsAfterTwoSeconds()
+    public void Blades_ThrowHitsEnemyAndEndsAfterTwoSeconds()
     {
         var ps = Play();
         var e = Enemy(0, 6, 300);
@@ -256,7 +254,7 @@ public class PlayerTests : EngineTest
     [InlineData(0f, 0f, "GetKnockOutAnim1", "Knockout", 5f)]
     [InlineData(-0.26f, 10f, "GetKnockOutAnim1", "Knockout", 5f)] // player turns to yaw 350: behind across 0/360
     [InlineData(0f, 180f, "GetCounterKnockOutAnim1", "CounterKnockout", 3f)]
-    public void P6_Takedown_KnockoutFromBehindCounterFromFront(float enemyX, float enemyYaw, string victim, string move, float time)
+    public void Takedown_KnockoutFromBehindCounterFromFront(float enemyX, float enemyYaw, string victim, string move, float time)
     {
         var ps = Play();
         var e = Enemy(enemyX, 1.5f);
@@ -276,7 +274,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P7_Targeting_WakesEnemiesInRangeAndTurnsToNearest()
+    public void Targeting_WakesEnemiesInRangeAndTurnsToNearest()
     {
         var ps = Play();
         Sight(ps);
@@ -294,7 +292,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P8_Water_SwimBlendsInAndOutAndBlockedAreaShowsText()
+    public void Water_SwimBlendsInAndOutAndBlockedAreaShowsText()
     {
         var ps = Play();
         Box("Lake", "Water", 20, new Vector3(10, 2, 10), false);
@@ -316,7 +314,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P9_Crates_PickCarryAndDropIntoZone()
+    public void Crates_PickCarryAndDropIntoZone()
     {
         var ps = Play();
         int fired = 0;
@@ -340,7 +338,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P10_InteractionButtons_WaterBorderAndShelter()
+    public void InteractionButtons_WaterBorderAndShelter()
     {
         var ps = Play();
         Box("Fishing_Point", "Water_Border", 2, new Vector3(4, 2, 1), true);
@@ -357,12 +355,10 @@ public class PlayerTests : EngineTest
         Assert.False(On("UseShelter"));
     }
 
-    // ---- Rules the jobs rest on ----
-
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void P2_Rule_HitLandsOnlyInASwingAndOncePerCanBeHitWindow(bool animal)
+    public void HitLandsOnlyInASwingAndOncePerCanBeHitWindow(bool animal)
     {
         var ps = Play();
         ps.Select_Axe();
@@ -380,7 +376,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P2_Rule_SpearWearBreaksTheSpearAtZero()
+    public void SpearWearBreaksTheSpearAtZero()
     {
         var ps = Play();
         Get<GameManager>("GameManager").AddSpear(1);
@@ -403,7 +399,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P3_Rule_FirstColliderOnTheRayTakesTheShot()
+    public void FirstColliderOnTheRayTakesTheShot()
     {
         var ps = Play();
         var deer = Animal(4);
@@ -418,7 +414,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P4_Rule_BowWithoutArrowsWarnsAndShootsNothing()
+    public void BowWithoutArrowsWarnsAndShootsNothing()
     {
         var ps = Play();
         ps.Select_Bow();
@@ -428,11 +424,11 @@ public class PlayerTests : EngineTest
         Assert.Throws<System.InvalidOperationException>(() => Find("Arrow(Clone)"));
     }
 
-    /// <summary>An undetected target takes a fixed 25 (arrow) or 200 (blade), as the job tests show.</summary>
+    /// <summary>An undetected target takes a fixed 25 (arrow) or 200 (blade), as the tests above show.</summary>
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void P4P5_Rule_DetectedTargetTakesTheProjectilesOwnDamage(bool arrow)
+    public void DetectedTargetTakesTheProjectilesOwnDamage(bool arrow)
     {
         var ps = Play();
         var e = Enemy(0, 6, 300, detected: true);
@@ -444,7 +440,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P5_Rule_ThrowEndCancelsTheFallbackEnd()
+    public void ThrowEndCancelsTheFallbackEnd()
     {
         var ps = Play();
         ps.ThrowBladesStart();
@@ -457,7 +453,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P6_Rule_DeadPlayerMakesNoTakedownAndTargetTurnsAlert()
+    public void DeadPlayerMakesNoTakedownAndTargetTurnsAlert()
     {
         var ps = Play();
         var e = Enemy(0, 1.5f);
@@ -470,7 +466,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P7_Rule_DeadEnemiesDropOutOfTargeting()
+    public void DeadEnemiesDropOutOfTargeting()
     {
         var ps = Play();
         Sight(ps);
@@ -486,7 +482,7 @@ public class PlayerTests : EngineTest
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void P7_Rule_LeavingSightSleepsOnlyAnUndetectedEnemy(bool detected)
+    public void LeavingSightSleepsOnlyAnUndetectedEnemy(bool detected)
     {
         var ps = Play();
         Sight(ps);
@@ -499,7 +495,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P8_Rule_NoMeleeWhileSwimming()
+    public void NoMeleeWhileSwimming()
     {
         var ps = Play();
         Box("Lake", "Water", 20, new Vector3(10, 2, 10), false);
@@ -513,7 +509,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P9_Rule_ZoneFiresOnlyOnTheExactCrateCount()
+    public void ZoneFiresOnlyOnTheExactCrateCount()
     {
         Play();
         int fired = 0, left = 0;
@@ -539,7 +535,7 @@ public class PlayerTests : EngineTest
     [Theory]
     [InlineData("Fishing_Point", true, false)]
     [InlineData("Shore", false, false)]
-    public void P10_Rule_FishingNeedsFishingPointAndNoEnemyInWater(string border, bool enemyInWater, bool fishing)
+    public void FishingNeedsFishingPointAndNoEnemyInWater(string border, bool enemyInWater, bool fishing)
     {
         var ps = Play();
         GameManager.EnemyInWater = enemyInWater;
@@ -550,7 +546,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void P10_Rule_DeadHarvestableEnemyOffersExtractionNotATakedown()
+    public void DeadHarvestableEnemyOffersExtractionNotATakedown()
     {
         var ps = Play();
         var e = Enemy(0, 6);

@@ -52,7 +52,7 @@ public class ResourceTests : PlayedLevelTest
     [Theory]
     [InlineData("Wood", "Wood")] [InlineData("Stone", "Stone")] [InlineData("Food", "Food")] [InlineData("Water", "Water")]
     [InlineData("Meds", "Meds")] [InlineData("AnimalSkin", "AnimalSkin")] [InlineData("Spear", "Spear")] [InlineData("Arrow", "Arrows")]
-    public void R1_Counters_AddAndRemoveShowInTheirText(string method, string text)
+    public void Counters_AddAndRemoveShowInTheirText(string method, string text)
     {
         Level();
         GM.GetType().GetMethod("Add" + method).Invoke(GM, new object[] { 3 });
@@ -61,14 +61,14 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R1_CashAndKills_Shown()
+    public void CashAndKills_Shown()
     {
         Level(); GM.AddCash(5); GM.EnemyKilled();
         Assert.Equal("5$", Count("Cash")); Assert.Equal("1 / 5", Count("People"));
     }
 
     [Fact]
-    public void R2_OpenWorld_ResourcesAndPositionRestoredAtNextStart()
+    public void OpenWorld_ResourcesAndPositionRestoredAtNextStart()
     {
         GameManager.isOpenWorld = true; Level(9);
         Player.transform.position = new Vector3(3, 0, 5); GM.AddWood(4);
@@ -80,7 +80,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R3_InventoryPanel_OpensFillsAndCloses()
+    public void InventoryPanel_OpensFillsAndCloses()
     {
         Level(); var gui = Get<GUIManager>("MinimapCamera");
         Click("InventoryButton");
@@ -93,7 +93,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R4_Crafting_FireAndShelterOnGroundOpenEndPoint()
+    public void Crafting_FireAndShelterOnGroundOpenEndPoint()
     {
         Level(); Inv.ToCheckFire = Inv.ToCheckShelter = true;
         GM.AddWood(4); GM.AddStone(3); GM.AddAnimalSkin(1);
@@ -113,7 +113,7 @@ public class ResourceTests : PlayedLevelTest
     [InlineData("Spear", 2, 2, 0, 0, "Wood & Stone", "Spear", "1")]
     [InlineData("Arrows", 1, 1, 0, 0, "Wood & Stone", "Arrows", "5")]
     [InlineData("Water", 0, 0, 1, 0, "Animal Skin", "Water", "1")]
-    public void R4_Recipe_WarnsWhenAnyPartShort_ThenTakesItsCost(string item, int wood, int stone, int skin, int water, string need, string product, string amount)
+    public void Recipe_WarnsWhenAnyPartShort_ThenTakesItsCost(string item, int wood, int stone, int skin, int water, string need, string product, string amount)
     {
         Level(); NearWater();
         int[] cost = { wood, stone, skin, water };
@@ -134,7 +134,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R4_Spear_OnlyOneCarried()
+    public void Spear_OnlyOneCarried()
     {
         Level(); GM.AddSpear(1); GM.AddWood(2); GM.AddStone(2);
         Craft("Spear");
@@ -145,7 +145,7 @@ public class ResourceTests : PlayedLevelTest
     [InlineData(4, true, "", 5)]
     [InlineData(5, true, "Player can only carry 5 Water Containers.", 5)]
     [InlineData(0, false, "Stand near a Water Source to Craft Water Containers.", 0)]
-    public void R4_Water_AtMost5_AndOnlyNearWater(int have, bool near, string warning, int after)
+    public void Water_AtMost5_AndOnlyNearWater(int have, bool near, string warning, int after)
     {
         Level(); if (near) NearWater();
         GM.AddWater(have); GM.AddAnimalSkin(1);
@@ -154,7 +154,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R5_BuiltShelters_RebuiltAtTheirPlacesOnReload()
+    public void BuiltShelters_RebuiltAtTheirPlacesOnReload()
     {
         Level(); GM.AddWood(4); GM.AddStone(4); GM.AddAnimalSkin(2);
         Craft("Shelter"); Player.transform.position = new Vector3(10, 0, 0); Craft("Shelter");
@@ -165,7 +165,7 @@ public class ResourceTests : PlayedLevelTest
 
     [Theory]
     [InlineData(true, true)] [InlineData(false, false)] [InlineData(true, false)] [InlineData(false, true)]
-    public void R2R5_OpenWorldKeys_KeptApartFromLevelKeys(bool builtOpen, bool loadOpen)
+    public void OpenWorldKeys_KeptApartFromLevelKeys(bool builtOpen, bool loadOpen)
     {
         GameManager.isOpenWorld = builtOpen; Level(9);
         GM.AddWood(3); GM.AddStone(2); GM.AddAnimalSkin(1); Craft("Shelter");
@@ -175,14 +175,14 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R6_WeaponChoice_BowEquippedPanelClosed()
+    public void WeaponChoice_BowEquippedPanelClosed()
     {
         Level(); Click("InventoryButton"); Click("Weapon Bow"); Click("Equip");
         Assert.True(Player.GetComponent<PlayerScript>().Weapon_Bow.activeSelf); Assert.False(Inv.InventoryPanelRoot.activeSelf);
     }
 
     [Fact]
-    public void R6_Spear_NeedsOneToEquip()
+    public void Spear_NeedsOneToEquip()
     {
         Level(); Click("InventoryButton"); Click("Weapon Spear"); Click("Equip");
         Assert.Equal("You need to craft a spear to equip it.", Inv.WarningText.text);
@@ -193,7 +193,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R7_Consumables_FoodWaterMedsRestoreAndAreUsedUp()
+    public void Consumables_FoodWaterMedsRestoreAndAreUsedUp()
     {
         Level(); UI.HungerSlider.value = UI.ThirstSlider.value = 50; Hp.currentHealth = 90;
         GM.AddFood(1); GM.AddWater(1); GM.AddMeds(1);
@@ -210,7 +210,7 @@ public class ResourceTests : PlayedLevelTest
     [InlineData("Eat", true, "Player is not Hungry...Stop feeding him.")]
     [InlineData("Drink", true, "Player is not Thirsty.")]
     [InlineData("Heal", true, "Player Health is Full.")]
-    public void R7_Consumable_RefusedWithWarning_WhenNoneOrNotNeeded(string button, bool stocked, string warning)
+    public void Consumable_RefusedWithWarning_WhenNoneOrNotNeeded(string button, bool stocked, string warning)
     {
         Level(); UI.HungerSlider.value = UI.ThirstSlider.value = 95;
         if (stocked) { GM.AddFood(1); GM.AddWater(1); GM.AddMeds(1); }
@@ -221,7 +221,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R8_OldCraftingPanel_BonfireDownOntoTerrain()
+    public void OldCraftingPanel_BonfireDownOntoTerrain()
     {
         Level();
         var ic = Make.Obj("ItemCrafting").AddComponent<ItemCrafting>();
@@ -234,7 +234,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R9_Skinning_BarDrainsOnRelease_CompletesWithResources()
+    public void Skinning_BarDrainsOnRelease_CompletesWithResources()
     {
         Level();
         Box("Body", new Vector3(1, 0, 0), true, b =>
@@ -256,7 +256,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R10_Fishing_OnlyAFilledSliderGivesFood()
+    public void Fishing_OnlyAFilledSliderGivesFood()
     {
         Level(); Fishing f = null;
         Host.Build(() =>
@@ -276,7 +276,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R10_CollectResourcesFishing_FullBarGivesFood()
+    public void CollectResourcesFishing_FullBarGivesFood()
     {
         Level(); var cr = Player.GetComponent<CollectResources>();
         Host.Build(() =>
@@ -294,7 +294,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R11_AxeSwing_ChopsTreeAndMinesRock()
+    public void AxeSwing_ChopsTreeAndMinesRock()
     {
         Level(); var ps = Player.GetComponent<PlayerScript>(); ps.Select_Axe(); ps.SetMeleeHittingTrue();
         var tree = Box("Tree", new Vector3(0.4f, 1, 1), false, g => { g.tag = "Tree"; g.AddComponent<TreeHealth>().CurrentHealth = 2; });
@@ -310,7 +310,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R12_Fence_ChoppedGivesWoodSwitchesObjectsAndHides()
+    public void Fence_ChoppedGivesWoodSwitchesObjectsAndHides()
     {
         Level(); var gate = Make.Obj("Gate", null, false); var wall = Make.Obj("Wall");
         var ps = Player.GetComponent<PlayerScript>(); ps.Select_Axe(); ps.SetMeleeHittingTrue();
@@ -334,7 +334,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R13_TentSpot_BuildsOnlyWithEnoughWoodAndStone()
+    public void TentSpot_BuildsOnlyWithEnoughWoodAndStone()
     {
         Level(); var tent = Make.Obj("Tent", null, false); var need = Make.Obj("ItemsRequired", null, false);
         var text = Make.Text("itemsRequiredText", need);
@@ -355,7 +355,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R14_CashPickup_AddsCashHidesThenGone()
+    public void CashPickup_AddsCashHidesThenGone()
     {
         Level();
         var money = Box("Money", Vector3.zero, true, g => { g.AddComponent<MeshRenderer>(); Make.Audio(g).clip = Make.Clip("Coin"); g.AddComponent<MoneyScript>().amount = 50; });
@@ -367,7 +367,7 @@ public class ResourceTests : PlayedLevelTest
     }
 
     [Fact]
-    public void R15_ResourcePopup_OpensFadesAndCloses()
+    public void ResourcePopup_OpensFadesAndCloses()
     {
         var pop = Make.Obj("Popup", null, false); var tween = pop.AddComponent<EasyTween>();
         var img = pop.AddComponent<Image>(); pop.AddComponent<ResourceAddedUI>();

@@ -11,7 +11,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S1_Hunger_FallsOneEvery20s()
+    public void Hunger_FallsOneEvery20s()
     {
         Level();
         Host.Run(20);
@@ -21,7 +21,7 @@ public class SurvivalTests : PlayedLevelTest
     [Theory]
     [InlineData(31, 0)]
     [InlineData(30, 1)]
-    public void S1S2_HungerAndThirst_FallEvery15sUnder30Percent(int start, int dropsIn16s)
+    public void HungerAndThirst_FallEvery15sUnder30Percent(int start, int dropsIn16s)
     {
         Level(); UI.HungerSlider.value = UI.ThirstSlider.value = start;
         RunUntil(() => UI.HungerSlider.value < start);
@@ -33,7 +33,7 @@ public class SurvivalTests : PlayedLevelTest
     [Theory]
     [InlineData("Hunger", "Eat")]
     [InlineData("Thirst", "Drink")]
-    public void S1S2_AtMinimum_Damage1Every5s_EndsOnEatingOrDrinking(string meter, string button)
+    public void AtMinimum_Damage1Every5s_EndsOnEatingOrDrinking(string meter, string button)
     {
         Level(); var slider = Get<Slider>(meter);
         slider.value = 1; GM.AddFood(1); GM.AddWater(1);
@@ -47,7 +47,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S2_Thirst_DrinkingAtWaterRaisesMeterAndEndsDamage()
+    public void Thirst_DrinkingAtWaterRaisesMeterAndEndsDamage()
     {
         Level(); var thirst = Player.GetComponent<ThirstManager>();
         UI.ThirstSlider.value = 1;
@@ -60,7 +60,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S2_Rule_LettingGoAfterDrinkingToFullDrainsAtTheNormalPace()
+    public void LettingGoAfterDrinkingToFullDrainsAtTheNormalPace()
     {
         Level(); var thirst = Player.GetComponent<ThirstManager>();
         UI.ThirstSlider.value = 97;
@@ -71,7 +71,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S3_FireWarmsToNormal_LeavingRestartsTheAltitudeCold()
+    public void FireWarmsToNormal_LeavingRestartsTheAltitudeCold()
     {
         Level(); Player.transform.position = new Vector3(0, 30, 0); Host.Run(1);
         var temp = UI.TemperatureSlider; temp.value = 60;
@@ -87,7 +87,7 @@ public class SurvivalTests : PlayedLevelTest
     [InlineData(40, 14)]
     [InlineData(60, 12)]
     [InlineData(80, 8)]
-    public void S3_AltitudeBands_SetTheColdStep(float y, float seconds)
+    public void AltitudeBands_SetTheColdStep(float y, float seconds)
     {
         Level(); Player.transform.position = new Vector3(0, y, 0);
         Host.Run(0.5f + seconds - 0.2f);
@@ -97,7 +97,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S3_Rule_TwoBandsWithinHalfASecond_OneColdLoop()
+    public void TwoBandsWithinHalfASecond_OneColdLoop()
     {
         Level(); Player.transform.position = new Vector3(0, 20, 0); Host.Run(0.1f);
         Player.transform.position = new Vector3(0, 40, 0); Host.Run(14.7f);
@@ -105,7 +105,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S3_ColdDamageAtMaximum_EndsWhenWarmingLowDown()
+    public void ColdDamageAtMaximum_EndsWhenWarmingLowDown()
     {
         Level(); UI.TemperatureSlider.value = 100; Player.transform.position = new Vector3(0, 90, 0);
         Host.Run(12.7f);
@@ -115,7 +115,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S4_ShelterRest_FadesAndHidesControlsFor4s()
+    public void ShelterRest_FadesAndHidesControlsFor4s()
     {
         Level(); var rest = Make.Obj("ShelterRest").AddComponent<ShelterRest>(); rest.FadePanel = UI.FadePanel;
         Host.Step(0.05f);
@@ -129,7 +129,7 @@ public class SurvivalTests : PlayedLevelTest
     }
 
     [Fact]
-    public void S5_OpenWorldMeters_StillWhileOff_RunOnceOn()
+    public void OpenWorldMeters_StillWhileOff_RunOnceOn()
     {
         Level(1, () => Get<PlayerScript>("Player").EnableOpenWorldSliders(false));
         var ps = Player.GetComponent<PlayerScript>(); Player.transform.position = new Vector3(0, 90, 0);

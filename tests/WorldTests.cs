@@ -9,7 +9,7 @@ using Xunit;
 using Phase = DayNightCycle.DayPhase;
 using WT = WeatherManager.WeatherType;
 
-/// <summary>The world jobs W1–W9 (shared/jobs.md).</summary>
+/// <summary>Day and night, weather, earthquake, street light, raft, cars, track pool, screenshots and small world scripts.</summary>
 public class WorldTests : EngineTest
 {
     static GameObject Box(string name, Vector3 pos, float size, bool trigger, string tag = "Untagged")
@@ -39,7 +39,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W1_DayNightCycle_DawnBrightensClockRunsLightsOrbit()
+    public void DayNightCycle_DawnBrightensClockRunsLightsOrbit()
     {
         var d = Sky(Make.Obj("World"));
         Host.Run(10);
@@ -95,7 +95,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W2_Weather_WindyThunderstorm_WindBlowsLightningFlashesSkyDarkens()
+    public void Weather_WindyThunderstorm_WindBlowsLightningFlashesSkyDarkens()
     {
         var w = Weather(out var th);
         w.ManuallyChangeWeather(true, 12);
@@ -179,7 +179,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W3_Earthquake_ShakesAndVibratesEightSecondsThenUnlocksThePlayer()
+    public void Earthquake_ShakesAndVibratesEightSecondsThenUnlocksThePlayer()
     {
         var q = Quake(out var motor, out var shake);
         var rest = shake.transform.localPosition;
@@ -209,7 +209,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W4_StreetLight_LitWhileThePlayerIsInside()
+    public void StreetLight_LitWhileThePlayerIsInside()
     {
         var lamp = Box("Lamp", Vector3.zero, 4, true);
         var light = lamp.AddComponent<Light>();
@@ -220,7 +220,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W5_Raft_StickDrivesItSplashingToTheTargetAndCompletesTheLevel()
+    public void Raft_StickDrivesItSplashingToTheTargetAndCompletesTheLevel()
     {
         StartLevel(1);
         var raft = Box("Raft", new Vector3(50, 2, 0), 1, false);
@@ -243,7 +243,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W6_CarTriggers_DoorButtonWhileTheCarIsInside_FirstVanRemoved()
+    public void CarTriggers_DoorButtonWhileTheCarIsInside_FirstVanRemoved()
     {
         var button = Make.Obj("EnterCarDoor_UI", null, false);
         Box("CarStop", Vector3.zero, 4, true).AddComponent<CarStop>().carDoorButton = button;
@@ -274,7 +274,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W7_TrackPool_SixPiecesLaidOutMoveAndComeBackAtTheStart()
+    public void TrackPool_SixPiecesLaidOutMoveAndComeBackAtTheStart()
     {
         var pm = Pool(7);
         Assert.True(pm.pooledObjects.All(t => !t.activeSelf && t.transform.parent == pm.transform));
@@ -313,7 +313,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W8_CaptureScreen_KSavesANumberedScreenshot() => InTempDir(dir =>
+    public void CaptureScreen_KSavesANumberedScreenshot() => InTempDir(dir =>
     {
         Assert.Equal(new[] { "Screenshot1.png" }, PressK(1, dir));
         Assert.Equal(2, PlayerPrefs.GetInt("Screenshot"));
@@ -329,7 +329,7 @@ public class WorldTests : EngineTest
     });
 
     [Fact]
-    public void W9_DestroyGameObjectAndArrow_RemoveThemselvesInTime()
+    public void DestroyGameObjectAndArrow_RemoveThemselvesInTime()
     {
         var blood = Make.Obj("Blood");
         blood.AddComponent<DestroyGameObject>().WaitTime = 2;
@@ -344,7 +344,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W9_DisableAllMeshes_HidesEveryRendererButKeepsTheObjects()
+    public void DisableAllMeshes_HidesEveryRendererButKeepsTheObjects()
     {
         var car = Make.Obj("Car");
         var body = car.AddComponent<MeshRenderer>();
@@ -355,7 +355,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W9_LookAtCameraAndSmoothFollow_FaceAndChaseTheirTargets()
+    public void LookAtCameraAndSmoothFollow_FaceAndChaseTheirTargets()
     {
         var eye = Make.Obj("Eye");
         eye.transform.position = new Vector3(10, 0, 0);
@@ -371,7 +371,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W9_RotateAxis_SetsACousinsAngleAndSparesTheLevel()
+    public void RotateAxis_SetsACousinsAngleAndSparesTheLevel()
     {
         var zone = Box("Zone", Vector3.zero, 4, true).AddComponent<Rotate_Axis>();
         zone.y = 90; zone.changeRotation = true; zone.isNPCAlone = true;
@@ -385,7 +385,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W9_PlayUIAnim_ShowsThenHidesTheItem()
+    public void PlayUIAnim_ShowsThenHidesTheItem()
     {
         var item = Make.Panel("Item", null);
         var anim = item.AddComponent<PlayUIAnim>();
@@ -397,7 +397,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void W9_Noise_GivesAChangingValueFromMinusOneToOne()
+    public void Noise_GivesAChangingValueFromMinusOneToOne()
     {
         var noise = new Noise(2f);
         var values = Enumerable.Range(0, 20).Select(i => { Host.Step(0.05f); return noise.Update(); }).ToList();
