@@ -59,6 +59,9 @@ public class enemyInSight : MonoBehaviour
     /// <param name="col"></param>
     void OnTriggerExit(Collider col)
     {
+        // Whatever OnTriggerEnter listed leaves the list, before a dead enemy loses its tag below.
+        if (col.gameObject.CompareTag("Enemy") || col.gameObject.CompareTag("Pedestrian") || col.gameObject.CompareTag("Animal")) { playerscript.enemiesInSight.Remove(col.gameObject); }
+
         if (col.gameObject.CompareTag("Enemy"))
         {
             // An enemy that has already detected the player keeps its AI running after leaving
@@ -77,12 +80,6 @@ public class enemyInSight : MonoBehaviour
             }
 
 
-
-            if (playerscript.enemiesInSight.Contains(col.gameObject))
-            {
-                playerscript.enemiesInSight.Remove(col.gameObject);
-            }
-
             // Dead, harvestable enemies are untagged on exit, so later Enemy checks skip them.
             if (col.GetComponent<EnemyAI_Alternate>().EnableExtractResources == true && col.GetComponent<EnemyAI_Alternate>().isDead == true)
             {
@@ -90,9 +87,6 @@ public class enemyInSight : MonoBehaviour
                 col.GetComponent<EnemyAI_Alternate>().Disable();
             }
         }
-
-        // Pedestrians and animals leave the list as enemies do.
-        if (col.gameObject.CompareTag("Pedestrian") || col.gameObject.CompareTag("Animal")) { playerscript.enemiesInSight.Remove(col.gameObject); }
 
         // Pedestrians leaving range are deactivated and cleared of nodes, so they can be reused
         // later.
